@@ -45,7 +45,9 @@ public enum DailyType
 	//神秘商店1次
 	MagicShop,
 	//升级技能
-	SkillUpgrade
+	SkillUpgrade,
+	//招猫宝典
+	ZhaoMao
 }
 
 internal struct FeedContent

@@ -8,17 +8,17 @@ public class NoticeCodeScroll : PanelBase
 	private GameObject scrollView;
 
 
-	private UIScrollBar scro;
+	protected UIScrollBar scro;
 
 	private bool isfirstopen = true;
-	private int pageIndex = 0;
-	private float  willToValue = -1;
+	protected int pageIndex = 0;
+	protected float  willToValue = -1;
 
 	private UILabel labelNotice;
 
 	private float  suduy = 10;
-	private float  sudu = 0.01f;
-	private float  onePageValue = -1;
+	protected float  sudu = 0.01f;
+	protected float  onePageValue = -1;
 
 	private MonoComponent mono;
 

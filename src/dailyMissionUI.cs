@@ -87,7 +87,7 @@ public class dailyMissionUI
 			bool hasbtn = true;
 			// These two mission types have no screen to jump to, so their button stays hidden
 			// until the target is reached.
-			if(mission.type == (int)DailyType.ZhaoMao || mission.type == (int)DailyType.FeedCat)
+			if(mission.type == (int)DailyType.ZhaoMao || mission.type == (int)DailyType.CatFeed)
 			{
 				hasbtn = false;
 			}
@@ -153,7 +153,7 @@ public class dailyMissionUI
 				}
 				break;
 			case DailyType.PlantFruit:        // 种果
-				if (Guide.GetInstance().getCurrentNormalGuide() <= NormalGuideType.INTO_GARDEN)
+				if (Guide.GetInstance().getCurrentNormalGuide() <= NormalGuideType.GuideGarden)
 				{
 					NoticePanel.GetInstance().Notice01("请先完成农场教学");
 					
@@ -192,7 +192,7 @@ public class dailyMissionUI
 			case DailyType.PutCat://放猫
 				// Guide steps up to and including this one block the jump and show a notice
 				// instead.
-				if (Guide.GetInstance().getCurrentNormalGuide() <= NormalGuideType.GAME_INTRODUCTION)
+				if (Guide.GetInstance().getCurrentNormalGuide() <= NormalGuideType.GuidePutCat)
 				{
 					NoticePanel.GetInstance().Notice01("请先完成猫宅教学");
 				}
@@ -210,7 +210,7 @@ public class dailyMissionUI
 				break;
 			case DailyType.ZhaoMao:			// 招猫宝典
 				break;
-			case DailyType.FeedCat:			// 喂猫
+			case DailyType.CatFeed:			// 喂猫
 				break;
 			case DailyType.STONE:			// 石头小游戏
 				switch (GameManager.gamemode)
@@ -266,7 +266,7 @@ public class dailyMissionUI
 				}
 				break;
 			case DailyType.BuyFurniture:
-				if (Guide.GetInstance().getCurrentNormalGuide() <= NormalGuideType.GAME_INTRODUCTION)
+				if (Guide.GetInstance().getCurrentNormalGuide() <= NormalGuideType.GuidePutCat)
 				{
 					NoticePanel.GetInstance().Notice01("请先完成猫宅教学");
 				}

@@ -1,0 +1,6 @@
+public class DailyBagSave
+{
+	public int id;
+	public int currentcount;
+	public int taken;
+}

@@ -1,0 +1,22 @@
+public class FirstGiftPanel : PanelBase
+{
+	private static FirstGiftPanel _instance;
+
+	public static FirstGiftPanel GetInstance()
+	{
+		if (_instance == null) {
+			_instance = new FirstGiftPanel ();
+		}
+		return _instance;
+	}
+
+	public void Clear()
+	{
+		_instance = new FirstGiftPanel ();
+	}
+
+	public void Refresh()
+	{
+		throw new System.NotImplementedException ();
+	}
+}

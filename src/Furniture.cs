@@ -1,0 +1,5 @@
+public class Furniture
+{
+	public int id;
+	public int lv;
+}

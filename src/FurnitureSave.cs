@@ -1,0 +1,6 @@
+public class FurnitureSave
+{
+	public int id;
+	public int lv;
+	public int count;
+}

@@ -1,0 +1,5 @@
+public class HouseCat
+{
+	public int id;
+	public int room;
+}

@@ -1,0 +1,6 @@
+public class MysterySave
+{
+	public int id;
+	public int hasBuy;
+	public int targetid;
+}

@@ -1,0 +1,54 @@
+using UnityEngine;
+
+/// <summary>
+/// A panel made from "Prefabs/UI/<Name>/<Name>" under Common on first show, closed by its CloseBtn.
+/// </summary>
+public class PlainPanel : PanelBase
+{
+	public bool hasInit;
+
+	private string path;
+
+	public PlainPanel(string name)
+	{
+		path = "Prefabs/UI/" + name + "/" + name;
+	}
+
+	public virtual void Init()
+	{
+		if (!hasInit) {
+			hasInit = true;
+		}
+		else {
+			return;
+		}
+		if (transform == null) {
+			GameObject obj = GameObject.Instantiate (Resources.Load (path) as GameObject, UIControl.GetInstance ().Common) as GameObject;
+			obj.transform.localPosition = Vector3.zero;
+			obj.transform.localScale = Vector3.one;
+			transform = obj.transform;
+		}
+		Transform close = transform.FindChild ("CloseBtn");
+		close.GetComponent<UIEventListener> ().onClick += OnClick;
+		transform.GetComponent<ControlUITV> ().refreshButtonsTable (new TVBtn[] { close.GetComponent<TVBtn> () }, 1, 1, 1, 0, 0);
+	}
+
+	public override void Show(bool b)
+	{
+		if (b && !hasInit) {
+			Init ();
+		}
+		base.Show (b);
+		if (b) {
+			UIControl.GetInstance ().AddPanelUITV (gameObject);
+		}
+	}
+
+	protected virtual void OnClick(GameObject obj)
+	{
+		if (obj.name == "CloseBtn") {
+			Show (false);
+			UIControl.GetInstance ().ClosePanelUITV (gameObject);
+		}
+	}
+}
