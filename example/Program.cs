@@ -52,7 +52,7 @@ public static class Program
 		reader.IsBackground = true;
 		reader.Start();
 
-		while (!lines.IsCompleted)
+		while (!lines.IsCompleted && !Player.QuitRequested)
 		{
 			string line;
 			if (lines.TryTake(out line))

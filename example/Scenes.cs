@@ -118,6 +118,7 @@ public static class Scenes
 	{
 		GameObject ui = new GameObject("UI Root");
 		ui.transform.FindChild("Common");
+		ui.transform.FindChild("HouseOperationPanel/Anchor/Menu").localPosition = new Vector3(0, -180);
 		ui.AddComponent<UIControl>();
 		new GameObject("GameManager").AddComponent<GameManager>();
 	}

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class CatListPanel : PlainPanel
@@ -21,5 +22,52 @@ public class CatListPanel : PlainPanel
 	public void Clear()
 	{
 		_instance = new CatListPanel ();
+	}
+
+	public override void Init()
+	{
+		base.Init ();
+		chooseOperation = transform.FindChild ("chooseOperation").gameObject;
+		List<TVBtn> btns = new List<TVBtn> ();
+		foreach (CatSave cs in DataManager.GetInstance ().catsavedata.catssave) {
+			Transform cat = chooseOperation.transform.FindChild ("Cat0" + cs.id);
+			cat.GetComponent<UIEventListener> ().onClick += OnClick;
+			btns.Add (cat.GetComponent<TVBtn> ());
+		}
+		transform.GetComponent<ControlUITV> ().refreshButtonsTable (btns.ToArray (), btns.Count, 5, 0, 0, 0);
+		Transform info = CatInfoPanel.GetInstance ().transform;
+		info.FindChild ("CloseBtn").GetComponent<UIEventListener> ().onClick += CloseInfo;
+		info.GetComponent<ControlUITV> ().refreshButtonsTable (new TVBtn[] { info.FindChild ("rule/RuleBtn").GetComponent<TVBtn> () }, 1, 1, 1, 0, 0);
+		GameObject rule = info.FindChild ("rulep/RulePanel").gameObject;
+		rule.GetComponent<ControlUITV> ();
+		rule.SetActive (false);
+	}
+
+	public override void Show(bool b)
+	{
+		base.Show (b);
+		if (b) {
+			foreach (CatSave cs in DataManager.GetInstance ().catsavedata.catssave) {
+				chooseOperation.transform.FindChild ("Cat0" + cs.id + "/Label").GetComponent<UILabel> ().text = cs.lv > 0 || cs.appear ? cs.name : "???";
+			}
+		}
+	}
+
+	protected override void OnClick(GameObject obj)
+	{
+		base.OnClick (obj);
+		if (obj.name.StartsWith ("Cat0")) {
+			CatSave cs = DataManager.GetInstance ().GetCatSave (int.Parse (obj.name.Substring (4)));
+			CatInfoPanel info = CatInfoPanel.GetInstance ();
+			info.Show (true);
+			info.RefreshCatDetailOnChoose (DataManager.GetInstance ().GetCat (cs.id), cs);
+			UIControl.GetInstance ().AddPanelUITV (info.gameObject);
+		}
+	}
+
+	void CloseInfo(GameObject obj)
+	{
+		CatInfoPanel.GetInstance ().Show (false);
+		UIControl.GetInstance ().ClosePanelUITV (CatInfoPanel.GetInstance ().gameObject);
 	}
 }

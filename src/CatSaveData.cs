@@ -10,4 +10,6 @@ public class CatSaveData
 	// count of nut/toy id i at index i
 	public List<int> nutssave = new List<int>();
 	public List<int> toyssave = new List<int>();
+	// stars won on catdata.fightlevels[i] at index i
+	public List<int> levelstars = new List<int>();
 }

@@ -203,11 +203,12 @@ public class ControlUITV : MonoBehaviour
 		}
 	}
 
-	// The nearest child named CloseBtn, CloseBtn2, closebtn, ... or Close, searched level by level.
+	// The nearest child of the focused panel (a control may sit inside it) named CloseBtn, CloseBtn2,
+	// closebtn, ... or Close, searched level by level.
 	Transform FindCloseBtn()
 	{
 		List<Transform> queue = new List<Transform>();
-		queue.Add(transform);
+		queue.Add(UIControl.GetInstance() ? UIControl.GetInstance().TopPanel() : transform);
 		for (int i = 0; i < queue.Count; i++) {
 			foreach (Transform t in queue[i]) {
 				string name = t.name.ToLower();

@@ -149,9 +149,10 @@ public class DataManager
 		return catdata.catsinfo.Find(c => c.id == id);
 	}
 
+	// PutCatPanel reads the save of icons not yet given a cat (id 0): they get a blank one
 	public CatSave GetCatSave(int id)
 	{
-		return catsavedata.catssave.Find(c => c.id == id);
+		return catsavedata.catssave.Find(c => c.id == id) ?? new CatSave();
 	}
 
 	public int GetCatCount()
@@ -630,6 +631,7 @@ public class DataManager
 
 	public void InsertLocalActivityTable(ActivityList a)
 	{
+		CreatLocalActivityTable();
 		Execute("INSERT INTO LocalActivity VALUES ($p0, $p1, $p2, $p3, $p4, $p5, $p6, $p7)", a.name, a.type, a.id, a.status,
 			JsonMapper.ToJson(a.conditions), JsonMapper.ToJson(a.rewardList), a.start_time, a.end_time);
 	}

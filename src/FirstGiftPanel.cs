@@ -17,6 +17,8 @@ public class FirstGiftPanel : PanelBase
 
 	public void Refresh()
 	{
-		throw new System.NotImplementedException ();
+		if (transform != null) {
+			transform.FindChild ("GetBtn").gameObject.SetActive (true);
+		}
 	}
 }

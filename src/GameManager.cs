@@ -24,9 +24,49 @@ public class GameManager : MonoBehaviour
 		application = this;
 	}
 
+	void Start()
+	{
+		NoticePanel.GetInstance().transform = View("NoticePanel", true);
+		NoticePanel.GetInstance().Init();
+		PutCatPanel.GetInstance().transform = View("PutCatPanel");
+		CatInfoPanel.GetInstance().transform = View("CatInfoPanel");
+		InfoPanel.GetInstance().transform = View("InfoPanel");
+		InfoPanel.GetInstance().Init();
+		VIPRewardPanel.GetInstance().transform = View("VIPRewardPanel");
+		SaveSettingPanel.GetInstance().Init(View("SaveSettingPanel"));
+		SaveListPanel.GetInstance().Init(View("SaveListPanel"));
+		SaveDetailPanel.GetInstance().Init(View("SaveDetailPanel"));
+		HttpLoadingPanel.GetInstance().Init(View("HttpLoadingPanel"));
+		AccountPanel account = AccountPanel.GetInstance();
+		account.transform = View("AccountPanel", true);
+		account.goldfish.Add(account.transform.FindChild("goldfish/Label").GetComponent<UILabel>());
+		account.eggticket.Add(account.transform.FindChild("eggticket/Label").GetComponent<UILabel>());
+		account.refreshticket.Add(account.transform.FindChild("refreshticket/Label").GetComponent<UILabel>());
+		account.RefMoney();
+		account.RefHeadIcon();
+		account.RefVipLevel();
+		account.RefYueKa();
+		OutSideOperationPanel.GetInstance().Init(View("OutSideOperationPanel"));
+		HouseOperationPanel.GetInstance().Init(View("HouseOperationPanel"));
+		GardenOperationPanel.GetInstance().Init(View("GardenOperationPanel"));
+		LocalActivityData.GetInstance().GetLocalActivity();
+		EggPanel.GetInstance().UpdateRedPoint();
+		resetGamePanel(GameMode.OUTSIDE);
+	}
+
+	Transform View(string name, bool show = false)
+	{
+		Transform t = UIControl.GetInstance().transform.FindChild(name);
+		t.gameObject.SetActive(show);
+		return t;
+	}
+
 	public void resetGamePanel(GameMode mode)
 	{
-		throw new NotImplementedException();
+		gamemode = mode;
+		OutSideOperationPanel.GetInstance().Show(mode == GameMode.OUTSIDE);
+		HouseOperationPanel.GetInstance().Show(mode == GameMode.HOUSE);
+		GardenOperationPanel.GetInstance().Show(mode == GameMode.GARDEN);
 	}
 
 	public static bool IsMoneyEnough(CostType type, int count, bool cost = true)

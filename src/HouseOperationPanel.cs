@@ -47,7 +47,10 @@ public class HouseOperationPanel : OperationPanel
 
 	public void PutCatBtn()
 	{
-		Open (PutCatPanel.GetInstance ());
+		PutCatPanel.GetInstance ().Show (true);
+		PutCatPanel.GetInstance ().ResetCats ();
+		PutCatPanel.GetInstance ().refreshInfo ();
+		UIControl.GetInstance ().AddPanelUITV (PutCatPanel.GetInstance ().gameObject, PutCatPanel.GetInstance ().transform.FindChild ("Scroll View").GetComponent<ControlUITV> ());
 	}
 
 	public void FurnitureBtn()

@@ -52,6 +52,7 @@ public class LearnPanel : PanelBase
 		}
 
 		black = transform.FindChild ("black").gameObject;
+		black.SetActive (false);
 
 		transform.FindChild ("Panels").FindChild ("CloseBtn").GetComponent<UIEventListener> ().onClick += OnClick;
 	}

@@ -93,6 +93,9 @@ public class MagicShopPanel : PanelBase {
             item.Init();
             items.Add(item);
         }
+        List<TVBtn> btns = items.ConvertAll(item => item.transform.GetComponent<TVBtn>());
+        btns.Add(refbtn.GetComponent<TVBtn>());
+        transform.GetComponent<ControlUITV>().refreshButtonsTable(btns.ToArray(), btns.Count, 3, 4, 0, 0);
 
 
 

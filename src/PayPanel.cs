@@ -1,3 +1,6 @@
+using System;
+using UnityEngine;
+
 public class PayPanel : PanelBase
 {
 	private static PayPanel _instance;
@@ -12,21 +15,30 @@ public class PayPanel : PanelBase
 
 	public void setPayTestItem(bool b)
 	{
-		throw new System.NotImplementedException ();
+		if (transform != null) {
+			transform.FindChild ("testItem").gameObject.SetActive (b);
+		}
 	}
 
 	public void RefWeekCardTime()
 	{
-		throw new System.NotImplementedException ();
+		RefCardTime ("weekcard", DataManager.GetInstance ().GetWeekCardTime ());
 	}
 
 	public void RefSuperWeekCard()
 	{
-		throw new System.NotImplementedException ();
+		RefCardTime ("superweekcard", DataManager.GetInstance ().GetSuperWeekCardTime ());
 	}
 
 	public void RefSuperYueKaTime()
 	{
-		throw new System.NotImplementedException ();
+		RefCardTime ("supermonthcard", DataManager.GetInstance ().GetSuperMonthCatdTime ());
+	}
+
+	void RefCardTime(string card, DateTime end)
+	{
+		if (transform != null) {
+			transform.FindChild (card + "/lasttime").GetComponent<UILabel> ().text = end >= GetSeverTime.GetInstance ().GetTime () ? end.ToString ("yyyy-MM-dd") + "到期" : "未开通";
+		}
 	}
 }

@@ -91,6 +91,7 @@ public class ServerSaveData
 	{
 		Cloud("update", SaveForm(), delegate(string result)
 		{
+			HttpLoadingPanel.GetInstance().Show(false);
 			JsonData data = OkData(result);
 			if (data != null)
 			{

@@ -127,6 +127,7 @@ public class SettingPanel:PanelBase
 		if(isopenInput!=inputbtn.GetComponent<UIInput>().isSelected)
 		{
 			isopenInput=inputbtn.GetComponent<UIInput>().isSelected;
+			if(isopenInput) GetInstance().transform.GetComponent<ControlUITV>().SetOutKeyUI(true,new System.Action<ControlUITV.enterKey>(onGetkey));
 		}		
 	}
 
@@ -383,7 +384,7 @@ public class SettingPanel:PanelBase
 					}
 					if(rewardList.Count>0){
 						NoticeRewardPanel.GetInstance().refresh(rewardList);
-					}else{
+					}else if(weight==0){
 						NoticePanel.GetInstance().Notice01("礼包码不正确");
 					}
 				}else{

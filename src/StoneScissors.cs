@@ -447,12 +447,12 @@ public class StoneScissors : PanelBase
         }
     }
     /// <summary>
-    /// A win is when my is one above them, or when my is Stone against Cloth; this wraps the cycle.
+    /// A win is when my is one above them, or when my is Scissors against Cloth; this wraps the cycle.
     /// Equal values are a draw and everything else is a loss.
     /// </summary>
     GameResult pk(StoneType my, StoneType them)
     {
-        if (my - them == 1 || (my == StoneType.Stone && them == StoneType.Cloth))
+        if (my - them == 1 || (my == StoneType.Scissors && them == StoneType.Cloth))
         {
             return GameResult.WIN;
         }

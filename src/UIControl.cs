@@ -40,6 +40,11 @@ public class UIControl : MonoBehaviour
 		Focus();
 	}
 
+	public Transform TopPanel()
+	{
+		return panels[panels.Count - 1].transform;
+	}
+
 	public void ClosePanelUITV(GameObject panel)
 	{
 		int i = panels.LastIndexOf(panel);

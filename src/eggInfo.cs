@@ -32,6 +32,7 @@ public class eggInfo {
             itemreward = UIControl.GetInstance().InitRewardItem(transform.parent.parent.FindChild("ItemPanel"), transform.position, reward, eggquality);
             if (reward.type == RewardType.CAT) {
                 DataManager.GetInstance().GetReward(reward.type, reward.targetid, reward.count, true, reward.lv);
+                EggPanel.GetInstance().pause = false;
             }
             SoundManager.GetInstance().PlaySound("openEggs");
         }

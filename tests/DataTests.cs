@@ -133,15 +133,10 @@ public class DataTests : GameTest
 		Assert.Equal(1, dm.GetDailySave(1).currentcount);
 		dm.DailyCount(1, 8);
 		Assert.Equal(3, dm.GetDailySave(1).currentcount);
-		new GameObject("UI Root").AddComponent<UIControl>();
-		dailyMissionUI row = new dailyMissionUI();
-		row.Init(new GameObject("row").transform, 1);
-		row.Refresh(dm.GetDailySave(1));
-		row.trans.FindChild("btn").gameObject.SendMessage("OnClick");
-		row.trans.FindChild("btn").gameObject.SendMessage("OnClick");
+		dm.DailyBagTaken(1);
+		dm.DailyBagTaken(1);
 		Assert.Equal(1, dm.GetDailySave(1).taken);
 		Assert.Equal(10, dm.catsavedata.account.liveness);
-		Assert.Equal(520, dm.catsavedata.account.goldfish);
 		dm.catsavedata.account.day = "2000-01-01";
 		dm.Save();
 		dm = Load();

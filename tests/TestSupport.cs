@@ -24,7 +24,19 @@ public abstract class GameTest : IDisposable
 		Directory.CreateDirectory(dataPath);
 		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
 		DataManager.persistendatapath = null;
+		StartMenu.hasInitGsdk = false;
+		typeof(LocalActivityData).GetField("hasGetData", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, false);
 		UnityEngine.Random.InitState(1);
+	}
+
+	/// <summary>Loads the config and the save, then the main scene, as the start menu does before it hands over.</summary>
+	protected void StartMain()
+	{
+		Scenes.RegisterAll();
+		DataManager.GetInstance().InitLocalDB(null);
+		DataManager.GetInstance().InitSaveData(null);
+		UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.MainScene);
+		Player.Step();
 	}
 
 	public virtual void Dispose()

@@ -181,7 +181,8 @@ public class GameServer
 				a = Find(p);
 				if (a == null) return Reply(3000, "archive");
 				bool same = a.device == p["device"];
-				if (same ? a.samedeviceaccesstimes >= SameDeviceAccessTimesThreshold : a.differentdeviceaccesstimes >= DifferentDeviceAccessTimesThreshold)
+				int limit = same ? SameDeviceAccessTimesThreshold : DifferentDeviceAccessTimesThreshold;
+				if (limit > 0 && (same ? a.samedeviceaccesstimes : a.differentdeviceaccesstimes) >= limit)
 					return Reply(4002, "times");
 				if (same) a.samedeviceaccesstimes++;
 				else a.differentdeviceaccesstimes++;

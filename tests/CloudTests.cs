@@ -1,0 +1,193 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class CloudTests : GameTest
+{
+	const string Hud = "UI Root/OutSideOperationPanel";
+	const string Save = "UI Root/SaveSettingPanel";
+	readonly GameServer server;
+
+	public CloudTests()
+	{
+		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		server = new GameServer(port);
+		server.Start();
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
+	}
+
+	public override void Dispose()
+	{
+		server.Stop();
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+		Environment.SetEnvironmentVariable("ANDROID_ID", null);
+		base.Dispose();
+	}
+
+	// Replies come on background threads: frames run until the screen shows them.
+	static void Until(Func<bool> done)
+	{
+		for (int i = 0; i < 3000 && !done(); i++)
+		{
+			Player.Step();
+			Thread.Sleep(1);
+		}
+		Assert.True(done());
+	}
+
+	static string Text(string path)
+	{
+		return Player.Find(path).GetComponent<UILabel>().text;
+	}
+
+	static bool Shown(string path)
+	{
+		GameObject g = Player.Find(path);
+		return g != null && g.activeInHierarchy;
+	}
+
+	static List<string> Toasts()
+	{
+		List<string> list = new List<string>();
+		foreach (Transform t in NoticePanel.GetInstance().transform)
+			if (t.gameObject.activeSelf) list.Add(t.FindChild("Label").GetComponent<UILabel>().text);
+		return list;
+	}
+
+	// The program started anew on a device: fresh objects and singletons, the device's own storage.
+	void Launch(string device, string storage)
+	{
+		Assert.Null(Player.Log.Find(l => l.StartsWith("Exception")));
+		Player.Reset();
+		foreach (Type t in typeof(DataManager).Assembly.GetTypes())
+		{
+			System.Reflection.FieldInfo f = t.GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+			if (f != null && !t.ContainsGenericParameters) f.SetValue(null, typeof(UnityEngine.Object).IsAssignableFrom(t) ? null : Activator.CreateInstance(t, true));
+		}
+		StartMenu.hasInitGsdk = false;
+		Environment.SetEnvironmentVariable("ANDROID_ID", device);
+		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", System.IO.Path.Combine(dataPath, storage));
+		Scenes.RegisterAll();
+		SceneManager.LoadScene(Scenes.StartScene);
+		Until(() => !StartMenu.GetInstance().loadingPanel.activeSelf);
+	}
+
+	static void EnterMain()
+	{
+		Player.Click("StartMenu/starting/startBtn");
+		Until(() => Player.Find("UI Root/OutSideOperationPanel") != null);
+	}
+
+	static void Restore(string root)
+	{
+		Player.Click(root + "/SaveDetailPanel/findBackBtn");
+		Player.Click(root + "/NoticePanel/Notice04/YesBtn");
+	}
+
+	static void OpenSaveList(string root, string count)
+	{
+		Until(() => Shown(root + "/SaveListPanel/DragPanel-4/list/save(Clone)"));
+		Assert.Equal(count, Text(root + "/SaveListPanel/DragPanel-4/list/save(Clone)/count"));
+		Player.Click(root + "/SaveListPanel/DragPanel-4/list/save(Clone)");
+		Until(() => Shown(root + "/SaveDetailPanel"));
+	}
+
+	void Bind(string device)
+	{
+		Launch(device, device);
+		EnterMain();
+		Player.Click(Hud + "/SaveSettingPanelBtn");
+		Assert.True(Shown(Save + "/SetAccountBtn"));
+		Player.Click(Save + "/SetAccountBtn");
+		Until(() => Shown(Save + "/updateBtn"));
+	}
+
+	[Fact]
+	public void BindUploadThenListAndRestoreOnAReinstall()
+	{
+		Bind("tv-1");
+		Assert.Equal("账号ID：wx_10001", Text(Save + "/accountname"));
+		Assert.False(Shown("UI Root/HttpLoadingPanel"));
+		Player.Tap(KeyCode.RightArrow);
+		Player.Tap(KeyCode.Return);
+		Player.Tap(KeyCode.DownArrow);
+		Player.Run(1);
+		Assert.Equal(1f, Player.Find("UI Root/Common/SettingDesPanel(Clone)/scrollbar/Sprite_s").GetComponent<UIScrollBar>().value);
+		Player.Tap(KeyCode.Escape);
+		Assert.False(Shown("UI Root/Common/SettingDesPanel(Clone)"));
+		GameManager.IsMoneyEnough(CostType.GOLDFISH, 100);
+		int uploaded = DataManager.GetInstance().catsavedata.account.goldfish;
+		Player.Click(Save + "/updateBtn");
+		Until(() => Toasts().Contains("存档成功"));
+		Player.Click(Save + "/updateBtn");
+		Assert.Contains("点太快拉，请稍后再试", Toasts());
+		GameManager.IsMoneyEnough(CostType.GOLDFISH, 50);
+
+		Launch("tv-1", "reinstalled");
+		Player.Click("StartMenu/starting/findbackBtn");
+		OpenSaveList("StartMenu", "剩余找回次数:3");
+		Assert.Equal(uploaded.ToString(), Text("StartMenu/SaveDetailPanel/goldfish/Label"));
+		Assert.Equal("喵星小屋", Text("StartMenu/SaveDetailPanel/nicknameLabel"));
+		Restore("StartMenu");
+		Until(() => Player.Find("UI Root/OutSideOperationPanel") != null);
+		Assert.Equal(uploaded, DataManager.GetInstance().catsavedata.account.goldfish);
+		Assert.Equal(uploaded.ToString(), Text("UI Root/AccountPanel/goldfish/Label"));
+	}
+
+	[Fact]
+	public void AnotherDeviceOnlyListsThenRestoresUntilTheLimit()
+	{
+		server.DifferentDeviceAccessTimesThreshold = 2;
+		Bind("tv-1");
+		Launch("tv-2", "tv-2");
+		Player.Click("StartMenu/starting/findbackBtn");
+		OpenSaveList("StartMenu", "剩余找回次数:2");
+		Restore("StartMenu");
+		Until(() => Player.Find("UI Root/OutSideOperationPanel") != null);
+
+		for (int left = 1; left >= 0; left--)
+		{
+			Player.Click(Hud + "/SaveSettingPanelBtn");
+			Until(() => Shown(Save + "/findBackBtn"));
+			Assert.False(Shown(Save + "/updateBtn"));
+			Assert.Equal("此存档已在其他设备绑定\n无法继续使用存档功能", Text(Save + "/error/note2"));
+			Player.Click(Save + "/findBackBtn");
+			OpenSaveList("UI Root", "剩余找回次数:" + left);
+			GameManager main = GameManager.application;
+			Restore("UI Root");
+			for (int i = 0; i < 100 && GameManager.application == main; i++)
+			{
+				Player.Step();
+				Thread.Sleep(10);
+			}
+			// The last restore is refused (4002): the detail stays, main is not reloaded.
+			Assert.Equal(left == 0, GameManager.application == main);
+		}
+		Assert.True(Shown("UI Root/SaveDetailPanel"));
+	}
+
+	[Fact]
+	public void UnknownAccountHasNoSavesAndNoServerOffersUploadAgain()
+	{
+		Launch("tv-1", "tv-1");
+		Player.Click("StartMenu/starting/findbackBtn");
+		Until(() => Text("StartMenu/SaveListPanel/note") == "云存档数量:0");
+		Assert.True(Shown("StartMenu/SaveListPanel/note2"));
+
+		Bind("tv-1");
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:1/");
+		Player.Click(Save + "/updateBtn");
+		Until(() => Shown(Save + "/error"));
+		Assert.Equal("网络异常\n请查看网络连接状态", Text(Save + "/error/note2"));
+		Assert.True(Shown(Save + "/updateBtn"));
+		Assert.Contains("网络连接失败", Toasts());
+	}
+}

@@ -1,0 +1,168 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class StartTests : GameTest
+{
+	readonly GameServer server;
+
+	public StartTests()
+	{
+		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		server = new GameServer(port);
+		server.Start();
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
+	}
+
+	public override void Dispose()
+	{
+		server.Stop();
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+		Environment.SetEnvironmentVariable("GSDK_INTERNAL_NETWORK", null);
+		base.Dispose();
+	}
+
+	// Replies come on background threads: frames run until the condition holds (at most 5 s).
+	static void Until(Func<bool> done)
+	{
+		for (int i = 0; i < 500 && !done(); i++)
+		{
+			Player.Step();
+			Thread.Sleep(10);
+		}
+		Assert.True(done());
+	}
+
+	static bool Shown(string path)
+	{
+		GameObject g = Player.Find(path);
+		return g != null && g.activeInHierarchy;
+	}
+
+	static void Launch()
+	{
+		Scenes.RegisterAll();
+		SceneManager.LoadScene(Scenes.StartScene);
+	}
+
+	[Fact]
+	public void AnnouncementReadToTheEndThenStartLoadsMainWithItsHud()
+	{
+		Launch();
+		Until(() => Shown("StartMenu/notice"));
+		Assert.Equal("更新公告", Player.Find("StartMenu/notice/Scroll View/title01").GetComponent<UILabel>().text);
+		for (int i = 0; i < 20 && !Shown("StartMenu/notice/OkBtn"); i++)
+		{
+			Player.Tap(KeyCode.DownArrow);
+			Player.Run(1f);
+		}
+		Player.Tap(KeyCode.Return);
+		Assert.False(Shown("StartMenu/notice"));
+
+		Player.Tap(KeyCode.Return);
+		Assert.True(Shown("StartMenu/loading"));
+		Player.Run(2f);
+		Assert.InRange(StartMenu.GetInstance().progressSlider.value, 0.3f, 1f);
+		Player.Run(3f);
+
+		Assert.False(StartMenu.GetInstance());
+		Assert.True(Shown("UI Root/OutSideOperationPanel/EggBtn"));
+		Assert.False(Shown("UI Root/HouseOperationPanel"));
+		Assert.Same(Player.Find("UI Root/OutSideOperationPanel").GetComponent<ControlUITV>(), UIControl.NowShowControlUITV);
+		Player.Click("UI Root/OutSideOperationPanel/TopMatchBtn");
+		Assert.Equal("拥有4只猫咪后开放", Player.Find("UI Root/NoticePanel/Notice01(Clone)/Label").GetComponent<UILabel>().text);
+	}
+
+	[Fact]
+	public void ALongNoticePagesAQuarterAtATimeAndOkAppearsAtTheEnd()
+	{
+		Launch();
+		Until(() => Shown("StartMenu/notice"));
+		StartMenu.GetInstance().ShowNotice("{\"status\":0,\"data\":[{\"title\":\"t\",\"content\":\"" + string.Join("\\n", new string[62]) + "\"}]}");
+		UIScrollBar bar = Player.Find("StartMenu/notice/scrollbar/Sprite_s").GetComponent<UIScrollBar>();
+
+		Player.Tap(KeyCode.Escape);
+		Assert.Equal("请先继续往下完成阅读", Player.Find("StartMenu/NoticePanel/Notice04/Label").GetComponent<UILabel>().text);
+		Player.Tap(KeyCode.Return);
+		Assert.False(Shown("StartMenu/NoticePanel/Notice04"));
+		Player.Run(1.5f);
+		Assert.Equal(0.25f, bar.value);
+
+		for (int i = 0; i < 3; i++)
+		{
+			Player.Tap(KeyCode.DownArrow);
+			Player.Run(1.5f);
+		}
+		Assert.Equal(1f, bar.value);
+		Assert.False(Shown("StartMenu/notice/OkBtn"));
+		Player.Tap(KeyCode.DownArrow);
+		Assert.True(Shown("StartMenu/notice/OkBtn"));
+		Player.Tap(KeyCode.UpArrow);
+		Player.Run(1.5f);
+		Assert.Equal(0.75f, bar.value);
+
+		Player.Tap(KeyCode.Escape);
+		Assert.False(Shown("StartMenu/notice"));
+	}
+
+	[Theory]
+	[InlineData(false, "0", false)]
+	[InlineData(true, "0", true)]
+	[InlineData(false, "1", true)]
+	public void BoundSavesAndTheInternalNetworkStartOnAnyKey(bool bound, string internalNetwork, bool anyKey)
+	{
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:1/");
+		Environment.SetEnvironmentVariable("GSDK_INTERNAL_NETWORK", internalNetwork);
+		if (bound)
+		{
+			DataManager.GetInstance().InitLocalDB(null);
+			DataManager.GetInstance().InitSaveData(null);
+			DataManager.GetInstance().SetSaveAccount("wx_10001");
+			DataManager.GetInstance().SetSaveID(3);
+		}
+		Launch();
+		Until(() => StartMenu.GetInstance().controlTV == StartMenu.GetInstance().GetComponent<ControlUITV>());
+
+		Assert.Equal(anyKey, Shown("StartMenu/starting/Btn"));
+		Assert.Equal(anyKey, Shown("StartMenu/starting/Label_renyi"));
+		Assert.Equal(!anyKey, Shown("StartMenu/starting/startBtn"));
+		Assert.Equal(!anyKey, Shown("StartMenu/starting/findbackBtn"));
+		Player.Tap(KeyCode.LeftArrow);
+		Assert.Equal(anyKey, Shown("StartMenu/loading"));
+	}
+
+	[Fact]
+	public void TheHouseBarsMenuSlidesUpOnAKeyAndSleepsWhenIdle()
+	{
+		StartMain();
+		Player.Click("UI Root/OutSideOperationPanel/HouseBtn");
+		Assert.Equal(GameMode.HOUSE, GameManager.gamemode);
+		Assert.False(Shown("UI Root/OutSideOperationPanel"));
+		Transform menu = Player.Find("UI Root/HouseOperationPanel/Anchor/Menu").transform;
+
+		Player.Tap(KeyCode.RightArrow);
+		Player.Run(1.1f);
+		Assert.Equal(0f, menu.localPosition.y);
+		Assert.True(Shown("UI Root/HouseOperationPanel/PutCatBtn"));
+
+		Player.Run(3.5f);
+		Assert.False(Shown("UI Root/HouseOperationPanel/PutCatBtn"));
+		Player.Run(1f);
+		Assert.Equal(-180f, menu.localPosition.y);
+		Assert.True(Shown("UI Root/HouseOperationPanel/Anchor/Menu/cat/sleep"));
+		Assert.Equal("action2401", menu.FindChild("cat").GetComponent<SkeletonAnimation>().state.GetCurrentName(0));
+
+		Player.Tap(KeyCode.RightArrow);
+		Player.Click("UI Root/HouseOperationPanel/OutSideBtn");
+		Assert.Equal(GameMode.OUTSIDE, GameManager.gamemode);
+		Assert.True(Shown("UI Root/OutSideOperationPanel/EggBtn"));
+		Assert.False(Shown("UI Root/HouseOperationPanel"));
+	}
+}
