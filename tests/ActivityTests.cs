@@ -8,16 +8,6 @@ public class ActivityTests : GameTest
 	const string Hud = "UI Root/OutSideOperationPanel/";
 	const string Act = "UI Root/Common/ActivityPanel(Clone)/";
 
-	static AccountSave Account
-	{
-		get { return DataManager.GetInstance().catsavedata.account; }
-	}
-
-	static string Text(string path)
-	{
-		return Player.Find(path).GetComponent<UILabel>().text;
-	}
-
 	static void Store(int type, int condition, int goldfish, int endInDays)
 	{
 		ActivityList a = new ActivityList();
@@ -32,19 +22,6 @@ public class ActivityTests : GameTest
 		a.start_time = end.AddDays(-6).ToString();
 		a.end_time = end.ToString();
 		DataManager.GetInstance().InsertLocalActivityTable(a);
-	}
-
-	// The program quits and starts again on the same save folder.
-	void Restart()
-	{
-		Player.Reset();
-		foreach (Type t in typeof(DataManager).Assembly.GetTypes())
-		{
-			System.Reflection.FieldInfo f = t.GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
-			if (f != null && !t.ContainsGenericParameters) f.SetValue(null, typeof(UnityEngine.Object).IsAssignableFrom(t) ? null : Activator.CreateInstance(t, true));
-		}
-		typeof(LocalActivityData).GetField("hasGetData", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, false);
-		StartMain();
 	}
 
 	[Fact]
@@ -106,6 +83,7 @@ public class ActivityTests : GameTest
 		DataManager.GetInstance().Save();
 
 		Restart();
+		StartMain();
 		Assert.Equal("15元", Text(Act + "act2/tier3/condition"));
 		Assert.Equal("x15", Text(Act + "act2/tier1/item1/count"));
 		Assert.Equal("未达成", Text(Act + "act2/tier1/state"));
@@ -125,6 +103,7 @@ public class ActivityTests : GameTest
 			Store(3, c, c, 3);
 
 		Restart();
+		StartMain();
 		int[] order = { 20, 50, 100 };
 		for (int i = 0; i < 3; i++)
 		{

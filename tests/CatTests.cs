@@ -20,8 +20,8 @@ public class CatTests : GameTest
 		cs.lv = 12;
 		cs.add[0] = 3;
 		Player.Click(Hud + "/CatBtn");
-		Assert.Equal("暹罗", Player.Find(List + "/Cat05/Label").GetComponent<UILabel>().text);
-		Assert.Equal("???", Player.Find(List + "/Cat02/Label").GetComponent<UILabel>().text);
+		Assert.Equal("暹罗", Text(List + "/Cat05/Label"));
+		Assert.Equal("???", Text(List + "/Cat02/Label"));
 		Player.Click(List + "/Cat05");
 
 		Transform info = CatInfoPanel.GetInstance().transform;
@@ -68,6 +68,6 @@ public class CatTests : GameTest
 		Assert.False(Player.Find(Match + "/level02/black").activeSelf);
 		Assert.False(Player.Find(Match + "/level02/starlight/1").activeSelf);
 		Assert.True(Player.Find(Match + "/level03/black").activeSelf);
-		Assert.Equal("10", Player.Find(Match + "/level10/bg/tipnum").GetComponent<UILabel>().text);
+		Assert.Equal("10", Text(Match + "/level10/bg/tipnum"));
 	}
 }

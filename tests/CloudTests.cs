@@ -1,7 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -11,68 +8,16 @@ public class CloudTests : GameTest
 {
 	const string Hud = "UI Root/OutSideOperationPanel";
 	const string Save = "UI Root/SaveSettingPanel";
-	readonly GameServer server;
 
 	public CloudTests()
 	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		server = new GameServer(port);
-		server.Start();
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
-	}
-
-	public override void Dispose()
-	{
-		server.Stop();
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-		Environment.SetEnvironmentVariable("ANDROID_ID", null);
-		base.Dispose();
-	}
-
-	// Replies come on background threads: frames run until the screen shows them.
-	static void Until(Func<bool> done)
-	{
-		for (int i = 0; i < 3000 && !done(); i++)
-		{
-			Player.Step();
-			Thread.Sleep(1);
-		}
-		Assert.True(done());
-	}
-
-	static string Text(string path)
-	{
-		return Player.Find(path).GetComponent<UILabel>().text;
-	}
-
-	static bool Shown(string path)
-	{
-		GameObject g = Player.Find(path);
-		return g != null && g.activeInHierarchy;
-	}
-
-	static List<string> Toasts()
-	{
-		List<string> list = new List<string>();
-		foreach (Transform t in NoticePanel.GetInstance().transform)
-			if (t.gameObject.activeSelf) list.Add(t.FindChild("Label").GetComponent<UILabel>().text);
-		return list;
+		StartServer();
 	}
 
 	// The program started anew on a device: fresh objects and singletons, the device's own storage.
 	void Launch(string device, string storage)
 	{
-		Assert.Null(Player.Log.Find(l => l.StartsWith("Exception")));
-		Player.Reset();
-		foreach (Type t in typeof(DataManager).Assembly.GetTypes())
-		{
-			System.Reflection.FieldInfo f = t.GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
-			if (f != null && !t.ContainsGenericParameters) f.SetValue(null, typeof(UnityEngine.Object).IsAssignableFrom(t) ? null : Activator.CreateInstance(t, true));
-		}
-		StartMenu.hasInitGsdk = false;
+		Restart();
 		Environment.SetEnvironmentVariable("ANDROID_ID", device);
 		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", System.IO.Path.Combine(dataPath, storage));
 		Scenes.RegisterAll();

@@ -5,16 +5,6 @@ public class EggTests : GameTest
 {
 	const string Panel = "UI Root/Common/EggPanel(Clone)/";
 
-	static AccountSave Account
-	{
-		get { return DataManager.GetInstance().catsavedata.account; }
-	}
-
-	static string Text(string path)
-	{
-		return Player.Find(Panel + path).GetComponent<UILabel>().text;
-	}
-
 	void OpenEggs()
 	{
 		Player.Click("UI Root/OutSideOperationPanel/EggBtn");
@@ -37,12 +27,12 @@ public class EggTests : GameTest
 
 		Assert.Equal(goldfish - 38, Account.goldfish);
 		Assert.Equal(1, DataManager.GetInstance().GetDailySave(1).currentcount);
-		Assert.Equal("x10", Text("ItemPanel/itemReward(Clone)/count"));
+		Assert.Equal("x10", Text(Panel + "ItemPanel/itemReward(Clone)/count"));
 		Assert.Equal("hit", Player.Find(Panel + "eggs/egg02/Skeleton").GetComponent<SkeletonAnimation>().state.GetCurrentName(0));
 
 		Player.Tap(KeyCode.Return);
 		Assert.True(Player.Find(Panel + "NoGame").activeSelf);
-		Assert.Equal("品质" + Account.eggList[1], Text("eggs/egg02/Label"));
+		Assert.Equal("品质" + Account.eggList[1], Text(Panel + "eggs/egg02/Label"));
 		Assert.Null(Player.Find(Panel + "ItemPanel/itemReward(Clone)"));
 	}
 
@@ -53,21 +43,21 @@ public class EggTests : GameTest
 		Account.eggticket = 0;
 		int goldfish = Account.goldfish;
 		OpenEggs();
-		Assert.Equal("免费", Text("NoGame/Egg1Btn/Label"));
+		Assert.Equal("免费", Text(Panel + "NoGame/Egg1Btn/Label"));
 		Assert.False(Player.Find(Panel + "NoGame/timeLabel").activeSelf);
 		Assert.True(Player.Find("UI Root/OutSideOperationPanel/EggBtn/redpoint").activeSelf);
 
 		Player.Click(Panel + "NoGame/Egg1Btn");
 		Player.Step();
 		Assert.Equal(goldfish, Account.goldfish);
-		Assert.Equal("砸1次", Text("NoGame/Egg1Btn/Label"));
-		Assert.StartsWith("07:59:5", Text("NoGame/timeLabel"));
+		Assert.Equal("砸1次", Text(Panel + "NoGame/Egg1Btn/Label"));
+		Assert.StartsWith("07:59:5", Text(Panel + "NoGame/timeLabel"));
 		Assert.True(Player.Find(Panel + "NoGame/Egg1Btn/cost").activeSelf);
 		Assert.False(Player.Find("UI Root/OutSideOperationPanel/EggBtn/redpoint").activeSelf);
 
 		Account.lastfreeeggtime = GetSeverTime.GetInstance().GetTime().AddHours(-8);
 		Player.Step();
-		Assert.Equal("免费", Text("NoGame/Egg1Btn/Label"));
+		Assert.Equal("免费", Text(Panel + "NoGame/Egg1Btn/Label"));
 		Assert.False(Player.Find(Panel + "NoGame/timeLabel").activeSelf);
 	}
 
@@ -103,15 +93,15 @@ public class EggTests : GameTest
 		Player.Click(Panel + "NoGame/Egg1Btn");
 		Player.Run(1.1f);
 		Assert.Equal("hit", Player.Find(Panel + "eggs/egg01/Skeleton").GetComponent<SkeletonAnimation>().state.GetCurrentName(0));
-		Assert.Equal("x10", Text("ItemPanel/itemReward(Clone)/count"));
-		Assert.Equal(CatQuality.C, DataManager.GetInstance().catdata.catsinfo.Find(c => c.catname == Text("ItemPanel/itemReward(Clone)/name")).quality);
+		Assert.Equal("x10", Text(Panel + "ItemPanel/itemReward(Clone)/count"));
+		Assert.Equal(CatQuality.C, DataManager.GetInstance().catdata.catsinfo.Find(c => c.catname == Text(Panel + "ItemPanel/itemReward(Clone)/name")).quality);
 
 		Player.Click(Panel + "InGame/OKBtn");
 		Player.Click(Panel + "NoGame/EggTicketBtn");
 		Player.Click("UI Root/NoticePanel/Notice04/YesBtn");
 		Player.Run(1.5f);
 		Assert.Equal(2, Account.eggticket);
-		CatInfo cat = DataManager.GetInstance().catdata.catsinfo.Find(c => c.catname == Text("ItemPanel/itemReward(Clone)/name"));
-		Assert.False(Text("ItemPanel/itemReward(Clone)/count") == "x10" && cat != null && cat.quality == CatQuality.C);
+		CatInfo cat = DataManager.GetInstance().catdata.catsinfo.Find(c => c.catname == Text(Panel + "ItemPanel/itemReward(Clone)/name"));
+		Assert.False(Text(Panel + "ItemPanel/itemReward(Clone)/count") == "x10" && cat != null && cat.quality == CatQuality.C);
 	}
 }

@@ -7,22 +7,9 @@ public class PutCatTests : GameTest
 	const string Panel = "UI Root/PutCatPanel";
 	const string Grid = Panel + "/Scroll View/UIGrid/";
 
-	static string Text(string path)
-	{
-		return Player.Find(path).GetComponent<UILabel>().text;
-	}
-
 	static bool Tick(string icon)
 	{
 		return Player.Find(Grid + icon + "/duihao").activeSelf;
-	}
-
-	static List<string> Toasts()
-	{
-		List<string> list = new List<string>();
-		foreach (Transform t in NoticePanel.GetInstance().transform)
-			if (t.name == "Notice01(Clone)" && t.gameObject.activeSelf) list.Add(t.FindChild("Label").GetComponent<UILabel>().text);
-		return list;
 	}
 
 	[Fact]

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -13,19 +11,6 @@ public class SettingTests : GameTest
 	const string Learn = "UI Root/Common/LearnPanel(Clone)";
 	const string Vip = "UI Root/VIPRewardPanel";
 
-	static string Text(string path)
-	{
-		return Player.Find(path).GetComponent<UILabel>().text;
-	}
-
-	static List<string> Toasts()
-	{
-		List<string> list = new List<string>();
-		foreach (Transform t in NoticePanel.GetInstance().transform)
-			if (t.name == "Notice01(Clone)" && t.gameObject.activeSelf) list.Add(t.FindChild("Label").GetComponent<UILabel>().text);
-		return list;
-	}
-
 	[Fact]
 	public void SoundSwitchIsSavedAndStillOffAfterARestart()
 	{
@@ -35,12 +20,7 @@ public class SettingTests : GameTest
 		Assert.Equal("已关闭", Text(Setting + "/SoundBtn/Label"));
 		Assert.False(SoundManager.openBackgroundMusic);
 
-		Player.Reset();
-		foreach (Type t in typeof(DataManager).Assembly.GetTypes())
-		{
-			System.Reflection.FieldInfo f = t.GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
-			if (f != null && !t.ContainsGenericParameters) f.SetValue(null, typeof(UnityEngine.Object).IsAssignableFrom(t) ? null : Activator.CreateInstance(t, true));
-		}
+		Restart();
 		SoundManager.openBackgroundMusic = true;
 		StartMain();
 		Player.Click(Hud + "/SettingPanelBtn");
@@ -113,13 +93,7 @@ public class SettingTests : GameTest
 	[Fact]
 	public void GiftCodesTypedByRemoteAreCheckedLocallyOrByTheServer()
 	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		GameServer server = new GameServer(port);
-		server.Start();
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
+		StartServer();
 		try
 		{
 			StartMain();
@@ -161,14 +135,13 @@ public class SettingTests : GameTest
 			Player.Click(Setting + "/Btn");
 			input.value = "getphpdata#7";
 			Player.Click(Setting + "/Btn");
+			// Frames at about wall-clock pace, not Until: the first toast (2 s) must still be up when the second reply comes.
 			for (int i = 0; i < 250 && Toasts().Count < 2; i++) { Player.Step(); Thread.Sleep(20); }
 			Assert.Equal(new[] { "礼包码不正确", "找不到存档" }, Toasts());
 		}
 		finally
 		{
 			GameManager.IsInternalNetworkPlatform = false;
-			server.Stop();
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
 		}
 	}
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -13,24 +12,6 @@ public class ShopTests : GameTest
 	static List<MysterySave> Saved()
 	{
 		return DataManager.GetInstance().catsavedata.mysterysave;
-	}
-
-	static string Text(string path)
-	{
-		return Player.Find(path).GetComponent<UILabel>().text;
-	}
-
-	// The game closed and started again on the same save folder.
-	void Reopen()
-	{
-		Player.Reset();
-		foreach (System.Type t in typeof(DataManager).Assembly.GetTypes())
-		{
-			FieldInfo f = t.GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
-			if (f != null && !t.ContainsGenericParameters)
-				f.SetValue(null, typeof(Object).IsAssignableFrom(t) ? null : System.Activator.CreateInstance(t, true));
-		}
-		StartMain();
 	}
 
 	[Fact]
@@ -60,7 +41,8 @@ public class ShopTests : GameTest
 		Assert.Equal("490", Text(Panel + "/goldfish/Label"));
 		Assert.False(Player.Find(Slot + slot).activeSelf);
 
-		Reopen();
+		Restart();
+		StartMain();
 		Player.Click(Hud + "/MagicShopBtn");
 		Assert.Equal(490, DataManager.GetInstance().catsavedata.account.goldfish);
 		for (int i = 1; i <= 9; i++)

@@ -1,49 +1,13 @@
 using System;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 public class StartTests : GameTest
 {
-	readonly GameServer server;
-
 	public StartTests()
 	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		server = new GameServer(port);
-		server.Start();
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
-	}
-
-	public override void Dispose()
-	{
-		server.Stop();
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-		Environment.SetEnvironmentVariable("GSDK_INTERNAL_NETWORK", null);
-		base.Dispose();
-	}
-
-	// Replies come on background threads: frames run until the condition holds (at most 5 s).
-	static void Until(Func<bool> done)
-	{
-		for (int i = 0; i < 500 && !done(); i++)
-		{
-			Player.Step();
-			Thread.Sleep(10);
-		}
-		Assert.True(done());
-	}
-
-	static bool Shown(string path)
-	{
-		GameObject g = Player.Find(path);
-		return g != null && g.activeInHierarchy;
+		StartServer();
 	}
 
 	static void Launch()
@@ -57,7 +21,7 @@ public class StartTests : GameTest
 	{
 		Launch();
 		Until(() => Shown("StartMenu/notice"));
-		Assert.Equal("更新公告", Player.Find("StartMenu/notice/Scroll View/title01").GetComponent<UILabel>().text);
+		Assert.Equal("更新公告", Text("StartMenu/notice/Scroll View/title01"));
 		for (int i = 0; i < 20 && !Shown("StartMenu/notice/OkBtn"); i++)
 		{
 			Player.Tap(KeyCode.DownArrow);
@@ -77,7 +41,7 @@ public class StartTests : GameTest
 		Assert.False(Shown("UI Root/HouseOperationPanel"));
 		Assert.Same(Player.Find("UI Root/OutSideOperationPanel").GetComponent<ControlUITV>(), UIControl.NowShowControlUITV);
 		Player.Click("UI Root/OutSideOperationPanel/TopMatchBtn");
-		Assert.Equal("拥有4只猫咪后开放", Player.Find("UI Root/NoticePanel/Notice01(Clone)/Label").GetComponent<UILabel>().text);
+		Assert.Equal("拥有4只猫咪后开放", Text("UI Root/NoticePanel/Notice01(Clone)/Label"));
 	}
 
 	[Fact]
@@ -89,7 +53,7 @@ public class StartTests : GameTest
 		UIScrollBar bar = Player.Find("StartMenu/notice/scrollbar/Sprite_s").GetComponent<UIScrollBar>();
 
 		Player.Tap(KeyCode.Escape);
-		Assert.Equal("请先继续往下完成阅读", Player.Find("StartMenu/NoticePanel/Notice04/Label").GetComponent<UILabel>().text);
+		Assert.Equal("请先继续往下完成阅读", Text("StartMenu/NoticePanel/Notice04/Label"));
 		Player.Tap(KeyCode.Return);
 		Assert.False(Shown("StartMenu/NoticePanel/Notice04"));
 		Player.Run(1.5f);

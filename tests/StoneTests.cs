@@ -31,7 +31,7 @@ public class StoneTests : GameTest
 	public void AMatchRunsUntilThreeDecisiveRoundsAndCountsTheResult()
 	{
 		CatInfo cat = OpenAndChoose(2);
-		Assert.Equal(cat.catname, Player.Find(Panel + "/StonePanel(Clone)/detail/name").GetComponent<UILabel>().text);
+		Assert.Equal(cat.catname, Text(Panel + "/StonePanel(Clone)/detail/name"));
 		int mission = DataManager.GetInstance().catdata.dailymissions.Find(m => m.type == 15).id;
 		string results = "";
 		while (results.Replace("D", "").Length < 3)
@@ -56,10 +56,10 @@ public class StoneTests : GameTest
 
 		int wins = results.Split('W').Length - 1;
 		Assert.False(Player.Find(Gaming).activeSelf);
-		Assert.Equal(cat.catname + "赢了" + wins + "局", Player.Find(Notice + "/NoticeGame01/Label").GetComponent<UILabel>().text);
+		Assert.Equal(cat.catname + "赢了" + wins + "局", Text(Notice + "/NoticeGame01/Label"));
 		Assert.Equal(wins >= 2 ? 1 : 0, DataManager.GetInstance().GetCatSave(cat.id).totalwin);
 		Assert.Equal(1, DataManager.GetInstance().GetDailySave(mission).currentcount);
-		Assert.Equal("胜场:" + (wins >= 2 ? 1 : 0), Player.Find(Panel + "/StonePanel(Clone)/detail/totalwin").GetComponent<UILabel>().text);
+		Assert.Equal("胜场:" + (wins >= 2 ? 1 : 0), Text(Panel + "/StonePanel(Clone)/detail/totalwin"));
 		string decisive = results.Replace("D", "");
 		for (int i = 1; i <= 3; i++)
 		{
@@ -91,7 +91,7 @@ public class StoneTests : GameTest
 		Player.Tap(KeyCode.Return);
 		Player.Tap(KeyCode.Escape);
 		Assert.Equal(0f, Time.timeScale);
-		Assert.Equal("是否退出游戏", Player.Find(Notice + "/Notice04/Label").GetComponent<UILabel>().text);
+		Assert.Equal("是否退出游戏", Text(Notice + "/Notice04/Label"));
 		Player.Run(5f);
 		Assert.Equal("", Banner());
 

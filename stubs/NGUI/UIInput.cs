@@ -1,4 +1,4 @@
-// Stands in for NGUI's UIInput: a text field's value (runs onChange when it changes) and selected state.
+// Stands in for NGUI's UIInput: a text field's value (runs onChange when it changes), selected state, typing while selected.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -18,5 +18,12 @@ public class UIInput : MonoBehaviour
 			mValue = value;
 			EventDelegate.Execute(onChange);
 		}
+	}
+
+	void Update()
+	{
+		if (!isSelected) return;
+		foreach (char c in Input.inputString)
+			value = c == '\b' ? (mValue.Length > 0 ? mValue.Substring(0, mValue.Length - 1) : "") : mValue + c;
 	}
 }

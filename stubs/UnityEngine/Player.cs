@@ -277,6 +277,17 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0f; }
 		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
+		// The characters typed this frame: letters, digits and space; a backspace as '\b'.
+		public static string inputString
+		{
+			get
+			{
+				string s = "";
+				foreach (KeyCode k in down)
+					if (k == KeyCode.Backspace || k == KeyCode.Space || (k >= KeyCode.Alpha0 && k <= KeyCode.Alpha9) || (k >= KeyCode.A && k <= KeyCode.Z)) s += (char)k;
+				return s;
+			}
+		}
 	}
 
 	public class YieldInstruction { }
