@@ -34,14 +34,8 @@ public class HouseOperationPanel : OperationPanel
 		switch (obj.name) {
 		case "PutCatBtn": PutCatBtn (); break;
 		case "FurnitureBtn": FurnitureBtn (); break;
-		case "EggBtn": EggBtn (); break;
-		case "MagicShopBtn": MagicShopBtn (); break;
-		case "GameBtn": GameBtn (); break;
-		case "CatBtn": CatBtn (); break;
-		case "ChooseCatBtn": ChooseCatBtn (); break;
-		case "MatchBtn": MatchBtn (); break;
-		case "TopMatchBtn": TopMatchBtn (); break;
 		case "OutSideBtn": OutSideBtn (); break;
+		default: base.OnClick (obj); break;
 		}
 	}
 

@@ -27,6 +27,15 @@ public class OperationPanel : PanelBase
 
 	protected virtual void OnClick(GameObject obj)
 	{
+		switch (obj.name) {
+		case "EggBtn": EggBtn (); break;
+		case "MagicShopBtn": MagicShopBtn (); break;
+		case "GameBtn": GameBtn (); break;
+		case "CatBtn": CatBtn (); break;
+		case "ChooseCatBtn": ChooseCatBtn (); break;
+		case "MatchBtn": MatchBtn (); break;
+		case "TopMatchBtn": TopMatchBtn (); break;
+		}
 	}
 
 	/// <summary>

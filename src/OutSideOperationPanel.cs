@@ -21,13 +21,6 @@ public class OutSideOperationPanel : OperationPanel
 	protected override void OnClick(GameObject obj)
 	{
 		switch (obj.name) {
-		case "EggBtn": EggBtn (); break;
-		case "MagicShopBtn": MagicShopBtn (); break;
-		case "GameBtn": GameBtn (); break;
-		case "CatBtn": CatBtn (); break;
-		case "ChooseCatBtn": ChooseCatBtn (); break;
-		case "MatchBtn": MatchBtn (); break;
-		case "TopMatchBtn": TopMatchBtn (); break;
 		case "ToyBtn": ToyBtn (); break;
 		case "SettingPanelBtn": SettingPanelBtn (); break;
 		case "SaveSettingPanelBtn": SaveSettingPanelBtn (); break;
@@ -36,6 +29,7 @@ public class OutSideOperationPanel : OperationPanel
 		case "ActivityPanelBtn": ActivityPanelBtn (); break;
 		case "JiangliPanelBtn": JiangliPanelBtn (); break;
 		case "HouseBtn": HouseBtn (); break;
+		default: base.OnClick (obj); break;
 		}
 	}
 
