@@ -88,9 +88,8 @@ public static class Scenes
 		notice.FindChild("Scroll View/content01").GetComponent<UILabel>();
 		notice.FindChild("scrollbar/Sprite_s").GetComponent<UIScrollBar>();
 		Label(notice, "nf", "请先继续往下完成阅读");
-		Transform ok = Button(notice, "OkBtn", "确定");
-		ok.gameObject.SetActive(false);
-		notice.GetComponent<ControlUITV>().refreshButtonsTable(new TVBtn[] { ok.GetComponent<TVBtn>() }, 1, 1, 1, 0, 0);
+		Button(notice, "OkBtn", "确定");
+		notice.GetComponent<ControlUITV>().refreshButtonsTable(1, "OkBtn");
 		menu.noticeObj = notice.gameObject;
 
 		menu.noticepanel = t.FindChild("NoticePanel").gameObject;
@@ -108,7 +107,7 @@ public static class Scenes
 
 		Transform detail = Panel(t, "SaveDetailPanel");
 		Label(detail, "closebtn/Label", "关闭");
-		detail.GetComponent<ControlUITV>().nowBtn = Button(detail, "findBackBtn", "恢复此存档").GetComponent<TVBtn>();
+		Button(detail, "findBackBtn", "恢复此存档");
 		menu.savedetailPanel = detail.gameObject;
 
 		root.SetActive(true);

@@ -42,6 +42,16 @@ public class ControlUITV : MonoBehaviour
 		}
 	}
 
+	// A table of the buttons at these paths under the control, in rows of column, the first chosen.
+	public void refreshButtonsTable(int column, params string[] paths)
+	{
+		TVBtn[] table = new TVBtn[paths.Length];
+		for (int i = 0; i < paths.Length; i++) {
+			table[i] = transform.FindChild(paths[i]).GetComponent<TVBtn>();
+		}
+		refreshButtonsTable(table, table.Length, column, (table.Length + column - 1) / column, 0, 0);
+	}
+
 	// Without a table from refreshButtonsTable, the buttons under this control form one row.
 	TVBtn[] Table()
 	{
@@ -125,32 +135,38 @@ public class ControlUITV : MonoBehaviour
 			return;
 		}
 		int rows = (count + column - 1) / column;
-		int r = i / column + dr;
-		int c = i % column + dc;
-		if (r < 0 && upControl) {
-			UIControl.GetInstance().ChangeUiInPanel(upControl);
-			return;
-		}
 		bool wrap = nowBtn.canEndToEnd;
-		if (r < 0 || r >= rows || c < 0 || c >= column) {
-			if (!wrap) {
+		// Buttons that are not shown are stepped over.
+		for (int n = 0; n < count; n++) {
+			int r = i / column + dr;
+			int c = i % column + dc;
+			if (r < 0 && upControl) {
+				UIControl.GetInstance().ChangeUiInPanel(upControl);
 				return;
 			}
-			r = (r + rows) % rows;
-			c = (c + column) % column;
-		}
-		int j = r * column + c;
-		if (j >= count) {
-			if (dc > 0) {
+			if (r < 0 || r >= rows || c < 0 || c >= column) {
 				if (!wrap) {
 					return;
 				}
-				j = r * column;
-			} else {
-				j = count - 1;
+				r = (r + rows) % rows;
+				c = (c + column) % column;
+			}
+			i = r * column + c;
+			if (i >= count) {
+				if (dc > 0) {
+					if (!wrap) {
+						return;
+					}
+					i = r * column;
+				} else {
+					i = count - 1;
+				}
+			}
+			if (table[i].gameObject.activeInHierarchy) {
+				ChangeChooseBtn(table[i]);
+				return;
 			}
 		}
-		ChangeChooseBtn(table[j]);
 	}
 
 	void Arrow(Action<object> action, int dr, int dc)
@@ -199,12 +215,14 @@ public class ControlUITV : MonoBehaviour
 			Transform close = FindCloseBtn();
 			if (close) {
 				close.gameObject.SendMessage("OnClick");
+			} else if (UIControl.GetInstance()) {
+				UIControl.GetInstance().CloseTopPanel();
 			}
 		}
 	}
 
 	// The nearest child of the focused panel (a control may sit inside it) named CloseBtn, CloseBtn2,
-	// closebtn, ... or Close, searched level by level.
+	// closebtn, ..., Close, or a dialog's NoBtn, searched level by level.
 	Transform FindCloseBtn()
 	{
 		List<Transform> queue = new List<Transform>();
@@ -212,7 +230,7 @@ public class ControlUITV : MonoBehaviour
 		for (int i = 0; i < queue.Count; i++) {
 			foreach (Transform t in queue[i]) {
 				string name = t.name.ToLower();
-				if (name.StartsWith("closebtn") || name == "close") {
+				if (name.StartsWith("closebtn") || name == "close" || name == "nobtn") {
 					return t;
 				}
 				queue.Add(t);

@@ -23,4 +23,14 @@ public class DailyRewardPanel : PlainPanel
 	{
 		Show (true);
 	}
+
+	// Once taken (closed), the panel comes back only after the daily reset.
+	protected override void OnClick(UnityEngine.GameObject obj)
+	{
+		base.OnClick (obj);
+		if (obj.name == "CloseBtn") {
+			DataManager.GetInstance ().catsavedata.account.takedailyreward = true;
+			DataManager.GetInstance ().Save ();
+		}
+	}
 }

@@ -449,22 +449,14 @@ public class EggPanel : PanelBase {
             RefreshEgg();
         if (gaming) {
             beforBtn = transform.GetComponent<ControlUITV>().nowBtn;
-            refreshTVBtns("InGame/OKBtn", "auto", "RuleBtn");
+            transform.GetComponent<ControlUITV>().refreshButtonsTable(3, "InGame/OKBtn", "auto", "RuleBtn");
             transform.GetComponent<ControlUITV>().ChangeChooseBtn(transform.FindChild("InGame/OKBtn").GetComponent<TVBtn>());
         } else {
-            refreshTVBtns("NoGame/Egg1Btn", "NoGame/Egg8Btn", "NoGame/EggTicketBtn", "auto", "RuleBtn");
+            transform.GetComponent<ControlUITV>().refreshButtonsTable(5, "NoGame/Egg1Btn", "NoGame/Egg8Btn", "NoGame/EggTicketBtn", "auto", "RuleBtn");
             if (beforBtn) {
                 transform.GetComponent<ControlUITV>().ChangeChooseBtn(beforBtn);
             }
         }
-    }
-
-    void refreshTVBtns(params string[] names) {
-        TVBtn[] btns = new TVBtn[names.Length];
-        for (int i = 0; i < names.Length; i++) {
-            btns[i] = transform.FindChild(names[i]).GetComponent<TVBtn>();
-        }
-        transform.GetComponent<ControlUITV>().refreshButtonsTable(btns, btns.Length, btns.Length, 1, 0, 0);
     }
 
     void EggTicketYes() {

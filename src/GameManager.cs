@@ -33,6 +33,7 @@ public class GameManager : MonoBehaviour
 		InfoPanel.GetInstance().transform = View("InfoPanel");
 		InfoPanel.GetInstance().Init();
 		VIPRewardPanel.GetInstance().transform = View("VIPRewardPanel");
+		VIPRewardPanel.GetInstance().transform.GetComponent<ControlUITV>().refreshButtonsTable(1, "OkBtn");
 		SaveSettingPanel.GetInstance().Init(View("SaveSettingPanel"));
 		SaveListPanel.GetInstance().Init(View("SaveListPanel"));
 		SaveDetailPanel.GetInstance().Init(View("SaveDetailPanel"));

@@ -4,7 +4,11 @@ public class House
 {
 	private static House _instance;
 	private bool loaded;
-	public int FunrNum;
+	// The furniture owned now: PutCatPanel's placement check reads it.
+	public int FunrNum
+	{
+		get { return FunCount(); }
+	}
 	public List<HouseCat> scene1cat = new List<HouseCat>();
 	public List<HouseCat> scene2cat = new List<HouseCat>();
 	public List<HouseCat> scene3cat = new List<HouseCat>();
@@ -25,7 +29,6 @@ public class House
 		foreach (CatSave cs in DataManager.GetInstance().catsavedata.catssave)
 			if (cs.lv > 0 && cs.putinscene)
 				Put(cs.id, cs.room);
-		FunrNum = FunCount();
 	}
 
 	private List<HouseCat> Room(int room)

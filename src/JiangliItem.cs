@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// One daily-mission row. transform must be assigned before Init, and Reset must run before
@@ -139,6 +140,9 @@ public class JiangliItem
 
     public void Get()
     {
-
+        // Pays the mission's reward and shows it, as the daily panel's claim does.
+        DataManager.GetInstance().GetReward(dailymission.rewardtype, dailymission.targetid, dailymission.count);
+        rewardInfo ri = new rewardInfo { type = dailymission.rewardtype, targetid = dailymission.targetid, count = dailymission.count };
+        NoticeRewardPanel.GetInstance().refresh(new List<rewardInfo> { ri });
     }
 }

@@ -55,6 +55,9 @@ public class LearnPanel : PanelBase
 		black.SetActive (false);
 
 		transform.FindChild ("Panels").FindChild ("CloseBtn").GetComponent<UIEventListener> ().onClick += OnClick;
+		transform.GetComponent<ControlUITV> ().refreshButtonsTable (5, "Btn01", "Btn02", "Btn03", "Btn04", "Btn05", "Btn06", "Btn07", "Btn08", "Btn09", "Btn010",
+			"Btn011", "Btn012", "Btn013", "Btn014", "Btn015", "Btn016", "Btn017", "Btn018", "Btn019", "Btn020");
+		transform.FindChild ("Panels").GetComponent<ControlUITV> ().refreshButtonsTable (1, "CloseBtn");
 	}
 
 	void Update(float f)

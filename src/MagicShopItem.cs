@@ -52,5 +52,12 @@ public class MagicShopItem
 		save.hasBuy = 1;
 		DataManager.GetInstance().GetReward(mystery.rewardtype, save.targetid, mystery.count);
 		Hide();
+		foreach (DailyBagSave item in DataManager.GetInstance().catsavedata.dailybagssave) {
+			if (DataManager.GetInstance().GetDailyMission(item.id).type == (int)DailyType.MagicShop) {
+				DataManager.GetInstance().DailyCount(item.id);
+				JiangliPanel.GetInstance().RefRedInfo();
+				break;
+			}
+		}
 	}
 }

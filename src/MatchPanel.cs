@@ -31,6 +31,8 @@ public class MatchPanel : PlainPanel
 			levels [i] = new levelBtn ();
 			levels [i].Init (transform.FindChild ("level" + (i + 1).ToString ("00")));
 			levels [i].fightlevelinfo = DataManager.GetInstance ().catdata.fightlevels [i];
+			levels [i].levelname.text = levels [i].fightlevelinfo.name;
+			levels [i].headicon.spriteName = GameManager.GetSpriteNameByBossID (levels [i].fightlevelinfo.bossid);
 		}
 	}
 

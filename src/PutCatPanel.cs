@@ -372,7 +372,7 @@ public class PutCatPanel : PanelBase {
 			return;
 		}
 
-		// The cap here uses FunCount, while the placement check in PutCatIcon uses FunrNum.
+		// The cap here uses FunCount, the furniture owned now, as the placement check in PutCatIcon does through FunrNum.
 		int isneed = GetNum (House.GetInstance ().FunCount ());
 
 		info.text = "[42220CFF](" + "[FF5249FF]" +  DataManager.GetInstance().GetHouseCatCount() + "[42220CFF]/" + isneed + ")";

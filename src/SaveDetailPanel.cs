@@ -36,6 +36,7 @@ public class SaveDetailPanel : PanelBase
 
 		List<TVBtn> tvbtnlist = new List<TVBtn>();
 		tvbtnlist.Add(t.FindChild("findBackBtn").GetComponent<TVBtn>());
+		component.refreshButtonsTable(tvbtnlist.ToArray(), tvbtnlist.Count, 1, tvbtnlist.Count, 0, 0);
 		t.FindChild("findBackBtn").GetComponent<UIButton>().onClick.Add(new EventDelegate(OnClick));
 	}
 

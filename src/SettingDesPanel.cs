@@ -22,7 +22,7 @@ public class SettingDesPanel : NoticeCodeScroll
 		transform.FindChild("CloseBtn").GetComponent<UIEventListener>().onClick += OnClick;
 		transform.FindChild("Scroll View/content01").GetComponent<UILabel>().text = "云存档说明\n" +
 			"1.绑定账号后，可以把当前存档上传到云端保存。\n" +
-			"2.存档在游戏中会自动上传，也可以点击“更新存档”立即上传。\n" +
+			"2.每次进入游戏后第一次打开云存档界面时会自动上传存档，也可以点击“更新存档”立即上传。\n" +
 			"3.更换设备或重新安装游戏后，可以通过“找回存档”从云端恢复。\n" +
 			"4.恢复存档会替换本设备上现有的存档，请谨慎操作。\n" +
 			"5.一个存档只能在绑定它的设备上继续更新，在其他设备上只能找回。\n" +

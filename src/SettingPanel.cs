@@ -63,6 +63,7 @@ public class SettingPanel:PanelBase
 		
 		
 		GetInstance().transform.GetComponent<ControlUITV>().updata=oninputbtn;
+		GetInstance().transform.GetComponent<ControlUITV>().refreshButtonsTable(3,"move/SoundBtn","move/MusicBtn","move/ChangeBtn","move/Jihuoma","move/Btn","CloseBtn");
 		RefShow();
 
 		if (GameManager.IsInternalNetworkPlatform&&!GameManager.isLocalGift()) {
@@ -108,6 +109,10 @@ public class SettingPanel:PanelBase
 			tra.GetComponent<UIEventListener>().onClick += OnClick;
 		}
 		ChooseCatPhotoPanel.FindChild ("CloseBtn2").GetComponent<UIEventListener> ().onClick += OnClick;
+		List<TVBtn> btns = new List<TVBtn>();
+		foreach (UISprite head in headiconlist)
+			btns.Add(head.GetComponent<TVBtn>());
+		ChooseCatPhotoPanel.GetComponent<ControlUITV>().refreshButtonsTable(btns.ToArray(), btns.Count, 6, (btns.Count + 5) / 6, 0, 0);
 	}
 
 	///输入框事件

@@ -55,6 +55,16 @@ public class UIControl : MonoBehaviour
 		}
 	}
 
+	// Back on a panel with no close button hides it; the bar at the bottom stays.
+	public void CloseTopPanel()
+	{
+		if (panels.Count > 1) {
+			GameObject top = panels[panels.Count - 1];
+			top.SetActive(false);
+			ClosePanelUITV(top);
+		}
+	}
+
 	public void DeleteAfterPanelUITV(GameObject panel)
 	{
 		int i = panels.IndexOf(panel);

@@ -44,11 +44,20 @@ public class ActivityTests : GameTest
 		Assert.False(Player.Find(Act + "daily/mission1/btn").activeSelf);
 		Assert.False(Player.Find(Hud + "JiangliPanelBtn/redpoint").activeSelf);
 
+		DataManager.GetInstance().DailyCount(2, 2);
 		Player.Click(Hud + "JiangliPanelBtn");
 		string list = "UI Root/Common/JiangliPanel(Clone)/Grid/";
 		Assert.True(Player.Find(list + "item1/info").activeSelf);
 		Assert.False(Player.Find(list + "item1/btn").activeSelf);
-		Assert.Equal("进度:0/2", Text(list + "item2/jindu"));
+		Assert.Equal("进度:0/1", Text(list + "item3/jindu"));
+
+		// Claiming a row in the reward list pays the mission's reward (mission 2: 500 silverfish).
+		int silver = Account.silverfish;
+		Player.Tap(KeyCode.DownArrow);
+		Player.Tap(KeyCode.Return);
+		Assert.Equal(silver + 500, Account.silverfish);
+		Assert.Equal(1, DataManager.GetInstance().GetDailySave(2).taken);
+		Assert.Equal("x500", Text("UI Root/Common/NoticeRewardPanel(Clone)/grid/itemReward(Clone)/count"));
 	}
 
 	[Fact]
@@ -68,6 +77,19 @@ public class ActivityTests : GameTest
 		Assert.Equal("EggPanel(Clone)", UIControl.GetInstance().TopPanel().name);
 		Player.Tap(KeyCode.Escape);
 		Assert.Same(Player.Find("UI Root/OutSideOperationPanel").GetComponent<ControlUITV>(), UIControl.NowShowControlUITV);
+
+		// The fruit mission (the last row) goes to the garden: its bar and tree screen; the bar leads back outside.
+		Player.Click(Hud + "ActivityPanelBtn");
+		Player.Tap(KeyCode.UpArrow);
+		Player.Tap(KeyCode.Return);
+		Assert.Equal(GameMode.GARDEN, GameManager.gamemode);
+		Assert.True(Shown("UI Root/Common/TreePanel(Clone)"));
+		Player.Tap(KeyCode.Escape);
+		Assert.Same(Player.Find("UI Root/GardenOperationPanel").GetComponent<ControlUITV>(), UIControl.NowShowControlUITV);
+		Player.Tap(KeyCode.RightArrow);
+		Player.Tap(KeyCode.Return);
+		Assert.Equal(GameMode.OUTSIDE, GameManager.gamemode);
+		Assert.True(Shown(Hud + "EggBtn"));
 	}
 
 	[Fact]

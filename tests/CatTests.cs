@@ -60,6 +60,8 @@ public class CatTests : GameTest
 		Player.Click(Hud + "/MatchBtn");
 
 		Transform first = Player.Find(Match + "/level01").transform;
+		Assert.Equal("第1关", Text(first, "bg/levelname"));
+		Assert.Equal("boss01", first.Find("bg/headicon").GetComponent<UISprite>().spriteName);
 		Assert.Equal("美丽", Text(first, "bg/personal"));
 		Assert.Equal((Color)GameManager.GetPersonalityColor32(Personality.BEAUTIFUL), first.Find("bg/personal").GetComponent<UILabel>().color);
 		Assert.Equal("xiaoguanqia_meili", first.Find("di").GetComponent<UISprite>().spriteName);

@@ -31,10 +31,11 @@ public class CloudTests : GameTest
 		Until(() => Player.Find("UI Root/OutSideOperationPanel") != null);
 	}
 
-	static void Restore(string root)
+	// OK on the detail's restore button, then OK on the confirmation's Yes.
+	static void Restore()
 	{
-		Player.Click(root + "/SaveDetailPanel/findBackBtn");
-		Player.Click(root + "/NoticePanel/Notice04/YesBtn");
+		Player.Tap(KeyCode.Return);
+		Player.Tap(KeyCode.Return);
 	}
 
 	static void OpenSaveList(string root, string count)
@@ -81,7 +82,7 @@ public class CloudTests : GameTest
 		OpenSaveList("StartMenu", "剩余找回次数:3");
 		Assert.Equal(uploaded.ToString(), Text("StartMenu/SaveDetailPanel/goldfish/Label"));
 		Assert.Equal("喵星小屋", Text("StartMenu/SaveDetailPanel/nicknameLabel"));
-		Restore("StartMenu");
+		Restore();
 		Until(() => Player.Find("UI Root/OutSideOperationPanel") != null);
 		Assert.Equal(uploaded, DataManager.GetInstance().catsavedata.account.goldfish);
 		Assert.Equal(uploaded.ToString(), Text("UI Root/AccountPanel/goldfish/Label"));
@@ -95,7 +96,7 @@ public class CloudTests : GameTest
 		Launch("tv-2", "tv-2");
 		Player.Click("StartMenu/starting/findbackBtn");
 		OpenSaveList("StartMenu", "剩余找回次数:2");
-		Restore("StartMenu");
+		Restore();
 		Until(() => Player.Find("UI Root/OutSideOperationPanel") != null);
 
 		for (int left = 1; left >= 0; left--)
@@ -107,7 +108,7 @@ public class CloudTests : GameTest
 			Player.Click(Save + "/findBackBtn");
 			OpenSaveList("UI Root", "剩余找回次数:" + left);
 			GameManager main = GameManager.application;
-			Restore("UI Root");
+			Restore();
 			for (int i = 0; i < 100 && GameManager.application == main; i++)
 			{
 				Player.Step();

@@ -128,7 +128,7 @@ public class DataTests : GameTest
 	public void DailyMissionCountsUpAndIsTakenOnce()
 	{
 		DataManager dm = Load();
-		Assert.Equal(6, dm.catsavedata.dailybagssave.Count);
+		Assert.Equal(7, dm.catsavedata.dailybagssave.Count);
 		dm.DailyCount(1);
 		Assert.Equal(1, dm.GetDailySave(1).currentcount);
 		dm.DailyCount(1, 8);

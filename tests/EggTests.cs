@@ -34,6 +34,16 @@ public class EggTests : GameTest
 		Assert.True(Player.Find(Panel + "NoGame").activeSelf);
 		Assert.Equal("品质" + Account.eggList[1], Text(Panel + "eggs/egg02/Label"));
 		Assert.Null(Player.Find(Panel + "ItemPanel/itemReward(Clone)"));
+
+		// Leaving the egg panel shows the daily reward panel, once a day.
+		Player.Tap(KeyCode.Escape);
+		Assert.True(Shown("UI Root/Common/DailyRewardPanel(Clone)"));
+		Player.Tap(KeyCode.Escape);
+		Assert.True(Account.takedailyreward);
+		OpenEggs();
+		Player.Tap(KeyCode.Escape);
+		Assert.False(Shown("UI Root/Common/EggPanel(Clone)"));
+		Assert.False(Shown("UI Root/Common/DailyRewardPanel(Clone)"));
 	}
 
 	[Fact]

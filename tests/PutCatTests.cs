@@ -51,6 +51,19 @@ public class PutCatTests : GameTest
 		Assert.True(HouseOperationPanel.GetInstance().menu.up);
 		Player.Click("UI Root/HouseOperationPanel/PutCatBtn");
 		Assert.Equal(new bool[] { true, false }, new bool[] { Tick("Cat01"), Tick("Cat02") });
+
+		// A fifth piece of furniture (as an egg gives it) raises the cap shown and the cap enforced alike.
+		Player.Tap(KeyCode.Escape);
+		dm.GetReward(RewardType.FURNITURE, 5, 1);
+		Player.Click("UI Root/HouseOperationPanel/PutCatBtn");
+		Assert.Equal("[42220CFF]([FF5249FF]1[42220CFF]/3)", Text(Panel + "/info"));
+		Player.Tap(KeyCode.Return);
+		Player.Tap(KeyCode.RightArrow);
+		Player.Tap(KeyCode.Return);
+		Assert.Equal(new bool[] { true, true, true }, new bool[] { Tick("Cat01"), Tick("Cat02"), Tick("Cat03") });
+		Player.Tap(KeyCode.RightArrow);
+		Player.Tap(KeyCode.Return);
+		Assert.False(Tick("Cat04"));
 	}
 
 	[Fact]

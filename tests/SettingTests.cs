@@ -16,12 +16,15 @@ public class SettingTests : GameTest
 	{
 		StartMain();
 		Player.Click(Hud + "/SettingPanelBtn");
-		Player.Click(Setting + "/SoundBtn");
+		Player.Tap(KeyCode.Return);
 		Assert.Equal("已关闭", Text(Setting + "/SoundBtn/Label"));
 		Assert.False(SoundManager.openBackgroundMusic);
+		Player.Tap(KeyCode.RightArrow);
+		Player.Tap(KeyCode.Return);
+		Assert.Equal("已关闭", Text(Setting + "/MusicBtn/Label"));
+		Assert.False(SoundManager.openGameSound);
 
 		Restart();
-		SoundManager.openBackgroundMusic = true;
 		StartMain();
 		Player.Click(Hud + "/SettingPanelBtn");
 		Assert.Equal("已关闭", Text(Setting + "/SoundBtn/Label"));
@@ -35,18 +38,26 @@ public class SettingTests : GameTest
 		List<CatSave> cats = DataManager.GetInstance().catsavedata.catssave;
 		cats[2].lv = 1;
 		Player.Click(Hud + "/SettingPanelBtn");
-		Player.Click(Setting + "/ChangeBtn");
+		Player.Tap(KeyCode.RightArrow);
+		Player.Tap(KeyCode.RightArrow);
+		Player.Tap(KeyCode.Return);
 		string choose = "UI Root/Common/SettingPanel(Clone)/ChooseCat(Clone)";
 		Assert.Equal(DataManager.GetInstance().catdata.catsinfo.Count, Player.Find(choose + "/Scroll View/UIGrid").transform.childCount);
 
-		Player.Click(choose + "/Scroll View/UIGrid/head03");
+		Player.Tap(KeyCode.RightArrow);
+		Player.Tap(KeyCode.RightArrow);
+		Player.Tap(KeyCode.Return);
 		Assert.Equal(DataManager.GetInstance().GetCat(cats[2].id).image, DataManager.GetInstance().catsavedata.account.headicon);
 		Assert.True(Player.Find(choose + "/Scroll View/UIGrid/head03/duihao").activeSelf);
 		Assert.False(Player.Find(choose + "/Scroll View/UIGrid/head01/duihao").activeSelf);
-		Player.Click(choose + "/Scroll View/UIGrid/head02");
+		Player.Tap(KeyCode.LeftArrow);
+		Player.Tap(KeyCode.Return);
 		Assert.Equal(new[] { "尚未领养" }, Toasts());
-		Player.Click(choose + "/CloseBtn2");
+		Player.Tap(KeyCode.Escape);
 		Assert.Null(Player.Find(choose));
+		Player.Tap(KeyCode.Escape);
+		Assert.False(Shown(Setting));
+		Assert.Same(Player.Find(Hud).GetComponent<ControlUITV>(), UIControl.NowShowControlUITV);
 	}
 
 	[Fact]
@@ -61,33 +72,44 @@ public class SettingTests : GameTest
 		Assert.Equal("剩余3天", Text(Vip + "/normal/lasttime"));
 		Assert.Equal("未开通", Text(Vip + "/super/lasttime"));
 
-		Player.Click(Vip + "/OkBtn");
+		Player.Tap(KeyCode.Return);
 		Assert.Equal(gold + 10, a.goldfish);
 		Assert.Equal(2, a.monthcount);
 		Assert.False(Player.Find(Vip).activeSelf);
 		Assert.Equal("月卡特权", Text("UI Root/Common/NoticeRewardPanel(Clone)/title"));
+
+		// With no close button, Back leaves the panel without claiming.
+		Player.Tap(KeyCode.Escape);
+		Player.Click(Hud + "/VIPRewardPanelBtn");
+		Player.Tap(KeyCode.Escape);
+		Assert.False(Player.Find(Vip).activeSelf);
+		Assert.Equal(2, a.monthcount);
+		Assert.Same(Player.Find(Hud).GetComponent<ControlUITV>(), UIControl.NowShowControlUITV);
 	}
 
 	[Fact]
-	public void ArrowsPageTheOpenTutorialWithinOneToTwentyAndCloseShutsPageThenPanel()
+	public void ArrowsChooseAChapterThenPageItWithinOneToTwentyAndBackShutsPageThenBook()
 	{
 		StartMain();
 		Player.Click(Hud + "/LearnPanelBtn");
 		Player.Tap(KeyCode.RightArrow);
-		Assert.Null(Player.Find(Learn + "/Panels/Panel01(Clone)"));
+		Player.Tap(KeyCode.RightArrow);
+		Assert.Null(Player.Find(Learn + "/Panels/Panel02(Clone)"));
+		Player.Tap(KeyCode.Return);
+		Assert.NotNull(Player.Find(Learn + "/Panels/Panel03(Clone)"));
 
-		Player.Click(Learn + "/Btn01");
-		Player.Tap(KeyCode.LeftArrow);
+		for (int i = 0; i < 3; i++) Player.Tap(KeyCode.LeftArrow);
 		Assert.NotNull(Player.Find(Learn + "/Panels/Panel01(Clone)"));
 		for (int i = 0; i < 20; i++) Player.Tap(KeyCode.RightArrow);
 		Assert.NotNull(Player.Find(Learn + "/Panels/Panel020(Clone)"));
 		Assert.Null(Player.Find(Learn + "/Panels/Panel019(Clone)"));
 
-		Player.Click(Learn + "/Panels/CloseBtn");
+		Player.Tap(KeyCode.Escape);
 		Assert.Null(Player.Find(Learn + "/Panels/Panel020(Clone)"));
 		Assert.True(Player.Find(Learn).activeSelf);
-		Player.Click(Learn + "/Panels/CloseBtn");
+		Player.Tap(KeyCode.Escape);
 		Assert.False(Player.Find(Learn).activeSelf);
+		Assert.Same(Player.Find(Hud).GetComponent<ControlUITV>(), UIControl.NowShowControlUITV);
 	}
 
 	[Fact]
@@ -104,7 +126,7 @@ public class SettingTests : GameTest
 			int gold = a.goldfish;
 			Player.Click(Hud + "/SettingPanelBtn");
 			UIInput input = Player.Find(Setting + "/Jihuoma").GetComponent<UIInput>();
-			Player.Tap(KeyCode.RightArrow);
+			Player.Tap(KeyCode.DownArrow);
 			Player.Tap(KeyCode.Return);
 			Assert.True(input.isSelected);
 			input.value = " CAT 30\n";

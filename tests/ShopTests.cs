@@ -15,38 +15,50 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
-	public void ABoughtOfferIsPaidGrantedAndStaysHiddenAfterReopening()
+	public void BoughtOffersArePaidGrantedCountedAndStayHiddenAndTheRemoteStepsOverThem()
 	{
 		StartMain();
 		Player.Click(Hud + "/MagicShopBtn");
-		Assert.Equal(9, Saved().Count);
+		// The first roll: the quality 1 cat offer first, then 2 1 / 3 8 5 / 7 11 12, the refresh button below.
+		Assert.Equal(new[] { 15, 2, 1, 3, 8, 5, 7, 11, 12 }, Saved().ConvertAll(s => s.id));
 		for (int i = 1; i <= 9; i++)
 			Assert.True(Player.Find(Slot + i).activeSelf);
 		// Offer 3 gives 1000 silverfish for 10 goldfish.
-		int slot = Saved().FindIndex(s => s.id == 3) + 1;
-		Assert.Equal("银鱼干", Text(Slot + slot + "/name"));
-		Assert.Equal("x1000", Text(Slot + slot + "/count"));
-		Assert.Equal("10", Text(Slot + slot + "/cost/Label"));
+		Assert.Equal("银鱼干", Text(Slot + 4 + "/name"));
+		Assert.Equal("x1000", Text(Slot + 4 + "/count"));
+		Assert.Equal("10", Text(Slot + 4 + "/cost/Label"));
 
-		// The quality 1 cat offer costs 3000 silverfish; a new save has 2000.
-		int cat = Saved().FindIndex(s => s.id == 15) + 1;
-		Player.Click(Slot + cat);
+		// The cat offer costs 3000 silverfish; a new save has 2000.
+		Player.Tap(KeyCode.Return);
 		Assert.Equal("银鱼干不足", Text("UI Root/NoticePanel/Notice01(Clone)/Label"));
-		Assert.True(Player.Find(Slot + cat).activeSelf);
+		Assert.True(Player.Find(Slot + 1).activeSelf);
 
-		Player.Click(Slot + slot);
+		Player.Tap(KeyCode.DownArrow);
+		Player.Tap(KeyCode.Return);
 		AccountSave a = DataManager.GetInstance().catsavedata.account;
 		Assert.Equal(490, a.goldfish);
 		Assert.Equal(3000, a.silverfish);
 		Assert.Equal("490", Text(Panel + "/goldfish/Label"));
-		Assert.False(Player.Find(Slot + slot).activeSelf);
+		Assert.False(Player.Find(Slot + 4).activeSelf);
+		// The shop mission (type 19) is done with the first purchase.
+		Assert.Equal(1, DataManager.GetInstance().GetDailySave(4).currentcount);
+		Assert.True(Player.Find(Hud + "/JiangliPanelBtn/redpoint").activeSelf);
+
+		Player.Tap(KeyCode.RightArrow);
+		Player.Tap(KeyCode.Return);
+		Assert.Equal(440, a.goldfish);
+		Assert.False(Player.Find(Slot + 5).activeSelf);
+		Player.Tap(KeyCode.LeftArrow);
+		Assert.Equal("shopitem6", UIControl.NowShowControlUITV.nowBtn.name);
+		Player.Tap(KeyCode.RightArrow);
+		Assert.Equal("shopitem6", UIControl.NowShowControlUITV.nowBtn.name);
 
 		Restart();
 		StartMain();
 		Player.Click(Hud + "/MagicShopBtn");
-		Assert.Equal(490, DataManager.GetInstance().catsavedata.account.goldfish);
+		Assert.Equal(440, DataManager.GetInstance().catsavedata.account.goldfish);
 		for (int i = 1; i <= 9; i++)
-			Assert.Equal(i != slot, Player.Find(Slot + i).activeSelf);
+			Assert.Equal(i != 4 && i != 5, Player.Find(Slot + i).activeSelf);
 	}
 
 	[Fact]

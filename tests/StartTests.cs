@@ -17,16 +17,12 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void AnnouncementReadToTheEndThenStartLoadsMainWithItsHud()
+	public void OkClosesTheAnnouncementThenStartLoadsMainWithItsHud()
 	{
 		Launch();
 		Until(() => Shown("StartMenu/notice"));
 		Assert.Equal("更新公告", Text("StartMenu/notice/Scroll View/title01"));
-		for (int i = 0; i < 20 && !Shown("StartMenu/notice/OkBtn"); i++)
-		{
-			Player.Tap(KeyCode.DownArrow);
-			Player.Run(1f);
-		}
+		Assert.True(Shown("StartMenu/notice/OkBtn"));
 		Player.Tap(KeyCode.Return);
 		Assert.False(Shown("StartMenu/notice"));
 
@@ -44,12 +40,14 @@ public class StartTests : GameTest
 		Assert.Equal("拥有4只猫咪后开放", Text("UI Root/NoticePanel/Notice01(Clone)/Label"));
 	}
 
+	// On andTV the privacy policy must be paged to its end on the first start; its button reopens it ready to close.
 	[Fact]
-	public void ALongNoticePagesAQuarterAtATimeAndOkAppearsAtTheEnd()
+	public void ThePrivacyPolicyPagesToItsEndBeforeOkAndItsButtonReopensIt()
 	{
+		Environment.SetEnvironmentVariable("GSDK_CHANNEL", "andTV");
 		Launch();
 		Until(() => Shown("StartMenu/notice"));
-		StartMenu.GetInstance().ShowNotice("{\"status\":0,\"data\":[{\"title\":\"t\",\"content\":\"" + string.Join("\\n", new string[62]) + "\"}]}");
+		Assert.Equal("隐私政策", Text("StartMenu/notice/Scroll View/title01"));
 		UIScrollBar bar = Player.Find("StartMenu/notice/scrollbar/Sprite_s").GetComponent<UIScrollBar>();
 
 		Player.Tap(KeyCode.Escape);
@@ -57,21 +55,31 @@ public class StartTests : GameTest
 		Player.Tap(KeyCode.Return);
 		Assert.False(Shown("StartMenu/NoticePanel/Notice04"));
 		Player.Run(1.5f);
-		Assert.Equal(0.25f, bar.value);
-
-		for (int i = 0; i < 3; i++)
+		float page = bar.value;
+		Assert.InRange(page, 0.01f, 0.5f);
+		int pages = 1;
+		for (; pages < 20 && !Shown("StartMenu/notice/OkBtn"); pages++)
 		{
 			Player.Tap(KeyCode.DownArrow);
 			Player.Run(1.5f);
 		}
 		Assert.Equal(1f, bar.value);
-		Assert.False(Shown("StartMenu/notice/OkBtn"));
-		Player.Tap(KeyCode.DownArrow);
-		Assert.True(Shown("StartMenu/notice/OkBtn"));
+		// OK appears with the page that reaches the end, not before.
+		Assert.Equal((int)Math.Ceiling(1 / page), pages);
 		Player.Tap(KeyCode.UpArrow);
 		Player.Run(1.5f);
-		Assert.Equal(0.75f, bar.value);
+		Assert.Equal((pages - 1) * page, bar.value, 3);
+		Player.Tap(KeyCode.Escape);
+		Assert.False(Shown("StartMenu/notice"));
 
+		Restart();
+		Launch();
+		Until(() => Shown("StartMenu/notice"));
+		Player.Tap(KeyCode.Return);
+		Player.Tap(KeyCode.LeftArrow);
+		Player.Tap(KeyCode.Return);
+		Assert.Equal("隐私政策", Text("StartMenu/notice/Scroll View/title01"));
+		Assert.True(Shown("StartMenu/notice/OkBtn"));
 		Player.Tap(KeyCode.Escape);
 		Assert.False(Shown("StartMenu/notice"));
 	}

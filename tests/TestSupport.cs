@@ -36,6 +36,7 @@ public abstract class GameTest : IDisposable
 		}
 		DataManager.persistendatapath = null;
 		StartMenu.hasInitGsdk = false;
+		SoundManager.openBackgroundMusic = SoundManager.openGameSound = true;
 		typeof(LocalActivityData).GetField("hasGetData", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, false);
 		UnityEngine.Random.InitState(1);
 	}
@@ -118,7 +119,7 @@ public abstract class GameTest : IDisposable
 		Player.Reset();
 		if (server != null) server.Stop();
 		server = null;
-		foreach (string name in new[] { "GAME_SERVER_URL", "ANDROID_ID", "GSDK_INTERNAL_NETWORK" })
+		foreach (string name in new[] { "GAME_SERVER_URL", "ANDROID_ID", "GSDK_INTERNAL_NETWORK", "GSDK_CHANNEL" })
 			Environment.SetEnvironmentVariable(name, null);
 		Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
 		try { Directory.Delete(dataPath, true); } catch (IOException) { }

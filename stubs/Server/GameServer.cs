@@ -59,6 +59,8 @@ public class GameServer
 				NameValueCollection p = HttpUtility.ParseQueryString(c.Request.Url.Query);
 				if (c.Request.HasEntityBody)
 					using (StreamReader r = new StreamReader(c.Request.InputStream, Encoding.UTF8)) p.Add(HttpUtility.ParseQueryString(r.ReadToEnd()));
+				// One request a connection: an idle kept-alive one may drop while the client reuses it.
+				c.Response.KeepAlive = false;
 				string reply;
 				lock (archives) reply = Handle(c.Request.Url.AbsolutePath.TrimEnd('/'), p);
 				if (reply == null) c.Response.StatusCode = 404;
