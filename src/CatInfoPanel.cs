@@ -321,10 +321,10 @@ public class CatInfoPanel : PanelBase
 		{
 			PointsPos[0]-new Vector3(0,200.0f/1.2f),
 				new Vector3(PointsPos[0].x,PointsPos[0].y-200.0f/1.2f +200.0f/1.2f *(_SliderValue[0] / max),PointsPos[0].z),
-				new Vector3(PointsPos[0].x + (PointsPos[1].x - PointsPos[0].x) * _SliderValue[1] / max,PointsPos[1].y * _SliderValue[1] / max,PointsPos[1].z),
+				new Vector3(PointsPos[0].x + (PointsPos[1].x - PointsPos[0].x) * _SliderValue[1] / max,PointsPos[0].y-200.0f/1.2f+(PointsPos[1].y-(PointsPos[0].y-200.0f/1.2f))*(_SliderValue[1] / max),PointsPos[1].z),
 				new Vector3(PointsPos[0].x + (PointsPos[2].x - PointsPos[0].x) * _SliderValue[2] / max,PointsPos[0].y-200.0f/1.2f+(PointsPos[2].y-(PointsPos[0].y-200.0f/1.2f))*(_SliderValue[2] / max),PointsPos[2].z),
 				new Vector3(PointsPos[0].x + (PointsPos[3].x - PointsPos[0].x) * _SliderValue[3] / max,PointsPos[0].y-200.0f/1.2f+(PointsPos[3].y-(PointsPos[0].y-200.0f/1.2f))*(_SliderValue[3] / max),PointsPos[3].z),
-				new Vector3(PointsPos[0].x + (PointsPos[4].x - PointsPos[0].x) * _SliderValue[4] / max,PointsPos[4].y * _SliderValue[4] / max,PointsPos[4].z)
+				new Vector3(PointsPos[0].x + (PointsPos[4].x - PointsPos[0].x) * _SliderValue[4] / max,PointsPos[0].y-200.0f/1.2f+(PointsPos[4].y-(PointsPos[0].y-200.0f/1.2f))*(_SliderValue[4] / max),PointsPos[4].z)
 		};
 		
 		//Get New UVs of Mesh

@@ -116,10 +116,10 @@ public class EggPanel : PanelBase {
         } else {
             timeLabel.transform.gameObject.SetActive(false);
             egg1BtnLabel.text = "免费";
+            isRedit = true;
             if (!free) {
                 egg1BtnLabel.transform.parent.FindChild("cost").gameObject.SetActive(false);
                 free = true;
-                isRedit = true;
                 SetRedPointEgg(true);
             }
         }
@@ -171,11 +171,11 @@ public class EggPanel : PanelBase {
         transform.FindChild("NoGame/Egg1Btn").FindChild("redpoint").gameObject.SetActive(b);
     }
     /// <summary>
-    /// Always hands out the first pending reward, so rewards are used in the order RandomItem
-    /// produced them. It needs rewards to be non-empty and currentchooseegg to be set.
+    /// Hands out the pending reward rolled for the chosen egg: an eight-egg break's rewards are in
+    /// slot order, one per unbroken egg. It needs rewards to be non-empty and currentchooseegg to be set.
     /// </summary>
     void breakcurrentegg() {
-        int randomreward = 0;
+        int randomreward = isbreaking8 ? eggs.FindAll(e => !e.broken).IndexOf(currentchooseegg) : 0;
         rewardInfo reward = rewards[randomreward];
         rewards.RemoveAt(randomreward);
         if (reward.type == RewardType.CAT) {
@@ -410,9 +410,8 @@ public class EggPanel : PanelBase {
             if (DataManager.GetInstance().catsavedata.account.eggCount == 0) {
                 foreach (var item in DataManager.GetInstance().catsavedata.account.eggList) {
                     if (item == 1) {
-                        // This assigns the quality value 1, not the slot position. The result is
-                        // that egg 1 is targeted.
-                        randomegg = item;
+                        // The first quality 1 egg is targeted.
+                        randomegg = DataManager.GetInstance().catsavedata.account.eggList.IndexOf(item) + 1;
                         eggQua = 1;
                         break;
                     }

@@ -129,8 +129,8 @@ public class MagicShopPanel : PanelBase {
        
     }
     /// <summary>
-    /// Shows remaining free refreshes; non-VIP players see 0/0. Only the first label is updated for
-    /// VIP players, e.g. 3 allowed and 1 used shows 2.
+    /// Shows remaining free refreshes; non-VIP players see 0/0, VIP players e.g. 3 allowed and 1 used
+    /// show 2/3.
     /// </summary>
     public void IsSeeFree() {
         // Can be called from ResetShop before Init, when the labels do not exist yet.
@@ -146,6 +146,7 @@ public class MagicShopPanel : PanelBase {
 
 
             mianfei1.text = total - current + "";
+            mianfei2.text = "/" + total;
         }
     }
 
@@ -440,8 +441,7 @@ public class MagicShopPanel : PanelBase {
         if (!hasInit) return;
         IsSeeFree();
 
-        // Updates only slots 0 to 7; the ninth slot is left as it was.
-        for (int i = 0; i < 8; ++i)
+        for (int i = 0; i < 9; ++i)
         {
             MysterySave m = DataManager.GetInstance().catsavedata.mysterysave[i];
             items[i].RefInfo(DataManager.GetInstance().GetMystery(m.id));

@@ -77,6 +77,8 @@ public class NoticeCodeScroll : PanelBase
 		float _sudu = suduy / labelNotice.height;
 		sudu = _sudu;
 
+		pageIndex = 0;
+		willToValue = -1;
 		if (scro != null) {
 			scro.value = 0;
 		}

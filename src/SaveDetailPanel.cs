@@ -96,31 +96,32 @@ public class SaveDetailPanel : PanelBase
 		{
 			JsonData jsonData = json_result["data"]["data"];
 			JsonData data = LitJson.JsonMapper.ToObject(jsonData.ToString());
-			// Account and ID are applied after the restored data so that both point at the chosen
-			// archive.
-			DataManager.GetInstance().RestoreSave(data);
-			DataManager.GetInstance().SetSaveAccount(gamearchiving.Account);
-			DataManager.GetInstance().SetSaveID((int) gamearchiving.ID);
-			// The restore is marked on the server before reloading. A rejected mark still reloads
-			// if the archive was saved from this device. Any other rejection, or a network error,
-			// skips the reload.
-			ServerSaveData.GetInstance().Mark(delegate(string markresult)
+			// The restore is marked on the server before the save is replaced. A rejected mark still
+			// restores if the archive was saved from this device. Any other rejection, or a network
+			// error, keeps the local save and tells why.
+			ServerSaveData.GetInstance().Mark(gamearchiving, delegate(string markresult)
 			{
 				if (!markresult.Equals("Error"))
 				{
 					json_result = LitJson.JsonMapper.ToObject(markresult);
-					if ((int) json_result["status"] == 0)
+					if ((int) json_result["status"] == 0 || gamearchiving.Device == GameManager.deviceID)
 					{
+						// Account and ID are applied after the restored data so that both point at
+						// the chosen archive.
+						DataManager.GetInstance().RestoreSave(data);
+						DataManager.GetInstance().SetSaveAccount(gamearchiving.Account);
+						DataManager.GetInstance().SetSaveID((int) gamearchiving.ID);
 						Reload();
 					}
-					else if (gamearchiving.Device == GameManager.deviceID)
+					else
 					{
-						Reload();
+						NoticePanel.GetInstance().Notice01(ServerSaveData.GetInstance().GetNoticeByStatus((int) json_result["status"]));
 					}
 				}
 				else
 				{
 					Debug.LogError("网络故障！增加回档次数失败！");
+					GameManager.NoticeNoInternet();
 				}
 			});
 		}

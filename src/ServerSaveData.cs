@@ -82,9 +82,15 @@ public class ServerSaveData
 		Cloud("load", form, callback);
 	}
 
-	public void Mark(Action<string> callback)
+	/// <summary>
+	/// Counts a restore of the archive from this device.
+	/// </summary>
+	public void Mark(GameArchiving ga, Action<string> callback)
 	{
-		Cloud("mark", SaveForm(), callback);
+		WWWForm form = AccountForm(ga.Account);
+		form.AddField("id", ga.ID.ToString());
+		form.AddField("device", GameManager.deviceID);
+		Cloud("mark", form, callback);
 	}
 
 	public void UpdateSaveData(Action<string> callback)

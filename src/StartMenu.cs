@@ -20,6 +20,7 @@ public class StartMenu : MonoBehaviour
 	public ControlUITV controlTV;
 	public ControlUITV lastcontrolTV;
     private AsyncOperation Asyn;
+    private IEnumerator closeload;
     /// <summary>
     /// Starts below zero so that the first comparison with Asyn.progress, which starts at 0, still
     /// enters the fill loop.
@@ -334,7 +335,7 @@ public class StartMenu : MonoBehaviour
                 loadingPanel.SetActive(true);
                 // If no announcement reply arrives within 3 seconds, waitTimeCloseload hides the
                 // loading panel and hands control to the menu.
-                requestFunction.GetInstance().transform.GetComponent<MonoComponent>().StartCoroutine(waitTimeCloseload());
+                requestFunction.GetInstance().transform.GetComponent<MonoComponent>().StartCoroutine(closeload = waitTimeCloseload());
                 requestFunction.GetInstance().GetAnnounce(ShowNotice);
             }
         }
@@ -344,7 +345,7 @@ public class StartMenu : MonoBehaviour
             if (!GameManager.IsInternalNetworkPlatform)
             {
                 loadingPanel.SetActive(true);
-                requestFunction.GetInstance().transform.GetComponent<MonoComponent>().StartCoroutine(waitTimeCloseload());
+                requestFunction.GetInstance().transform.GetComponent<MonoComponent>().StartCoroutine(closeload = waitTimeCloseload());
                 requestFunction.GetInstance().GetAnnounce(ShowNotice);
             }
             else
@@ -663,8 +664,8 @@ public class StartMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// str is expected to be the JSON reply string. An empty string or "Error" returns control to
-    /// the menu and leaves the notice closed.
+    /// str is expected to be the JSON reply string. An empty string, "Error" or a reply that cannot
+    /// be shown returns control to the menu and leaves the notice closed.
     /// </summary>
     public void ShowNotice(object str)
     {
@@ -675,7 +676,7 @@ public class StartMenu : MonoBehaviour
                 if (loadingPanel.activeSelf)
                 {
                     loadingPanel.SetActive(false);
-                    requestFunction.GetInstance().transform.GetComponent<MonoComponent>().StopCoroutine(waitTimeCloseload()); 
+                    requestFunction.GetInstance().transform.GetComponent<MonoComponent>().StopCoroutine(closeload); 
                 }
             }
             if (noticeObj == null)
@@ -759,9 +760,10 @@ public class StartMenu : MonoBehaviour
                 if (loadingPanel.activeSelf)
                 {
                     loadingPanel.SetActive(false);
-                    requestFunction.GetInstance().transform.GetComponent<MonoComponent>().StopCoroutine(waitTimeCloseload());
+                    requestFunction.GetInstance().transform.GetComponent<MonoComponent>().StopCoroutine(closeload);
                 }
             }
+            ChangeTVControl(transform.gameObject);
         }
     }
 
@@ -1038,7 +1040,7 @@ public class StartMenu : MonoBehaviour
         Debug.Log("start loading main scene0");
         if (!loading.activeSelf)
         {
-            requestFunction.GetInstance().transform.GetComponent<MonoComponent>().StopCoroutine(waitTimeCloseload());
+            requestFunction.GetInstance().transform.GetComponent<MonoComponent>().StopCoroutine(closeload);
             starting.SetActive(false);
             loading.SetActive(true);
             StartCoroutine(LoadScene());

@@ -464,12 +464,12 @@ public class StoneScissors : PanelBase
     }
 
     /// <summary>
-    /// Steps one value down, wrapping a negative result to Stone.
+    /// Steps one value down, wrapping a negative result to Cloth: the hand that loses to my.
     /// </summary>
     StoneType losepk(StoneType my)
     {
         int next = (int)my - 1;
-        if (next < 0) { return StoneType.Stone; }
+        if (next < 0) { return StoneType.Cloth; }
         else
         {
             return (StoneType)next;

@@ -22,6 +22,7 @@ public class CatTests : GameTest
 		Player.Click(Hud + "/CatBtn");
 		Assert.Equal("暹罗", Text(List + "/Cat05/Label"));
 		Assert.Equal("???", Text(List + "/Cat02/Label"));
+		CatInfoPanel.GetInstance().transform.position = new Vector3(0, 100, 0);
 		Player.Click(List + "/Cat05");
 
 		Transform info = CatInfoPanel.GetInstance().transform;
@@ -36,6 +37,10 @@ public class CatTests : GameTest
 		Assert.Equal("未学会", Text(att, "skill/skill3/lvLabel"));
 		Assert.True(att.Find("skill/skill3/unlocklevel").gameObject.activeSelf);
 		Assert.True(info.Find("CatDetail/detail/Cat05(Clone)").gameObject.activeSelf);
+		// The chart's side corners sit at the centre's height plus their offset times 0.6 × 200 / 250.
+		Vector3[] chart = info.Find("_MeshObj").GetComponent<MeshFilter>().mesh.vertices;
+		Assert.Equal(120f, chart[2].y, 3);
+		Assert.Equal(120f, chart[5].y, 3);
 
 		// OK opens the rules, Back closes them, Back again returns to the list, where an unknown cat shows no name and no stats.
 		Player.Tap(KeyCode.Return);

@@ -66,7 +66,12 @@ public class CloudTests : GameTest
 		Player.Tap(KeyCode.Return);
 		Player.Tap(KeyCode.DownArrow);
 		Player.Run(1);
-		Assert.Equal(1f, Player.Find("UI Root/Common/SettingDesPanel(Clone)/scrollbar/Sprite_s").GetComponent<UIScrollBar>().value);
+		UIScrollBar bar = Player.Find("UI Root/Common/SettingDesPanel(Clone)/scrollbar/Sprite_s").GetComponent<UIScrollBar>();
+		Assert.Equal(1f, bar.value);
+		// New text starts at its top and stays there.
+		SettingDesPanel.GetInstance().showlabel(10);
+		Player.Run(1);
+		Assert.Equal(0f, bar.value);
 		Player.Tap(KeyCode.Escape);
 		Assert.False(Shown("UI Root/Common/SettingDesPanel(Clone)"));
 		GameManager.IsMoneyEnough(CostType.GOLDFISH, 100);
@@ -99,6 +104,7 @@ public class CloudTests : GameTest
 		Restore();
 		Until(() => Player.Find("UI Root/OutSideOperationPanel") != null);
 
+		int goldfish = 0;
 		for (int left = 1; left >= 0; left--)
 		{
 			Player.Click(Hud + "/SaveSettingPanelBtn");
@@ -108,16 +114,20 @@ public class CloudTests : GameTest
 			Player.Click(Save + "/findBackBtn");
 			OpenSaveList("UI Root", "剩余找回次数:" + left);
 			GameManager main = GameManager.application;
+			GameManager.IsMoneyEnough(CostType.GOLDFISH, 1);
+			goldfish = Account.goldfish;
 			Restore();
 			for (int i = 0; i < 100 && GameManager.application == main; i++)
 			{
 				Player.Step();
 				Thread.Sleep(10);
 			}
-			// The last restore is refused (4002): the detail stays, main is not reloaded.
+			// The last restore is refused (4002): the detail stays, main is not reloaded, the save is kept.
 			Assert.Equal(left == 0, GameManager.application == main);
 		}
 		Assert.True(Shown("UI Root/SaveDetailPanel"));
+		Assert.Equal(goldfish, Account.goldfish);
+		Assert.Contains("今日找回次数已用完", Toasts());
 	}
 
 	[Fact]

@@ -27,6 +27,10 @@ public class ShopTests : GameTest
 		Assert.Equal("银鱼干", Text(Slot + 4 + "/name"));
 		Assert.Equal("x1000", Text(Slot + 4 + "/count"));
 		Assert.Equal("10", Text(Slot + 4 + "/cost/Label"));
+		// Ref redraws all nine slots from the saved offers.
+		Saved()[8].id = 13;
+		MagicShopPanel.GetInstance().Ref();
+		Assert.Equal("15", Text(Slot + 9 + "/cost/Label"));
 
 		// The cat offer costs 3000 silverfish; a new save has 2000.
 		Player.Tap(KeyCode.Return);

@@ -40,6 +40,26 @@ public class StartTests : GameTest
 		Assert.Equal("拥有4只猫咪后开放", Text("UI Root/NoticePanel/Notice01(Clone)/Label"));
 	}
 
+	// An announcement that cannot be shown leaves the remote to the menu at once.
+	[Fact]
+	public void AnAnnouncementWithoutContentHandsTheRemoteToTheMenu()
+	{
+		string file = System.IO.Path.Combine(AppContext.BaseDirectory, "announcements.json");
+		string kept = System.IO.File.ReadAllText(file);
+		System.IO.File.WriteAllText(file, "[{\"title\":\"更新公告\"}]");
+		try
+		{
+			Launch();
+			Until(() => !StartMenu.GetInstance().loadingPanel.activeSelf);
+		}
+		finally
+		{
+			System.IO.File.WriteAllText(file, kept);
+		}
+		Assert.False(Shown("StartMenu/notice"));
+		Assert.Same(StartMenu.GetInstance().GetComponent<ControlUITV>(), StartMenu.GetInstance().controlTV);
+	}
+
 	// On andTV the privacy policy must be paged to its end on the first start; its button reopens it ready to close.
 	[Fact]
 	public void ThePrivacyPolicyPagesToItsEndBeforeOkAndItsButtonReopensIt()

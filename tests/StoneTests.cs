@@ -82,6 +82,10 @@ public class StoneTests : GameTest
 				Assert.Equal(expected[i][j], r.ToString()[0]);
 			}
 		}
+		// After a draw the opponent takes the hand that loses to the player's.
+		MethodInfo losepk = typeof(StoneScissors).GetMethod("losepk", BindingFlags.NonPublic | BindingFlags.Instance);
+		foreach (StoneType my in hands)
+			Assert.Equal(GameResult.WIN, pk.Invoke(StoneScissors.GetInstance(), new object[] { my, losepk.Invoke(StoneScissors.GetInstance(), new object[] { my }) }));
 	}
 
 	[Fact]
