@@ -27,7 +27,7 @@ public class SaveDetailPanel : PanelBase
 	public void Init(Transform t)
 	{
 		transform = t;
-		ControlUITV component = transform.GetComponent<ControlUITV>();
+		ControlUITV tvControl = transform.GetComponent<ControlUITV>();
 		Transform closeBtn = t.FindChild("closebtn");
 		closeBtn.GetComponent<UIButton>().onClick.Add(new EventDelegate(() =>
 		{
@@ -36,7 +36,7 @@ public class SaveDetailPanel : PanelBase
 
 		List<TVBtn> tvbtnlist = new List<TVBtn>();
 		tvbtnlist.Add(t.FindChild("findBackBtn").GetComponent<TVBtn>());
-		component.refreshButtonsTable(tvbtnlist.ToArray(), tvbtnlist.Count, 1, tvbtnlist.Count, 0, 0);
+		tvControl.refreshButtonsTable(tvbtnlist.ToArray(), tvbtnlist.Count, 1, tvbtnlist.Count, 0, 0);
 		t.FindChild("findBackBtn").GetComponent<UIButton>().onClick.Add(new EventDelegate(OnClick));
 	}
 
@@ -50,13 +50,13 @@ public class SaveDetailPanel : PanelBase
 			if (!result.Equals("Error"))
 			{
 				JsonData jsonData = LitJson.JsonMapper.ToObject(result);
-				if ((int)jsonData["status"] == 0)
+				if ((int)jsonData["status"] == (int)GameDataCloudRequestStatus.OK)
 				{
 					Show(true);
-					JsonData jsonData2 = jsonData["data"]["data"];
+					JsonData payload = jsonData["data"]["data"];
 					// The save payload arrives as a JSON string inside data.data, so it is parsed
 					// a second time.
-					JsonData data = LitJson.JsonMapper.ToObject(jsonData2.ToString());
+					JsonData data = LitJson.JsonMapper.ToObject(payload.ToString());
 					CatSaveData saveFromNet = DataManager.GetInstance().GetSaveFromNet(data);
 					transform.FindChild("silverfish").GetComponent<UILabel>().text = string.Empty + saveFromNet.account.silverfish;
 					transform.FindChild("goldfish/Label").GetComponent<UILabel>().text = string.Empty + saveFromNet.account.goldfish;
@@ -92,10 +92,10 @@ public class SaveDetailPanel : PanelBase
 	private void RestoreSave(string result)
 	{
 		JsonData json_result = LitJson.JsonMapper.ToObject(result);
-		if ((int) json_result["status"] == 0)
+		if ((int) json_result["status"] == (int)GameDataCloudRequestStatus.OK)
 		{
-			JsonData jsonData = json_result["data"]["data"];
-			JsonData data = LitJson.JsonMapper.ToObject(jsonData.ToString());
+			JsonData payload = json_result["data"]["data"];
+			JsonData data = LitJson.JsonMapper.ToObject(payload.ToString());
 			// The restore is marked on the server before the save is replaced. A rejected mark still
 			// restores if the archive was saved from this device. Any other rejection, or a network
 			// error, keeps the local save and tells why.
@@ -104,7 +104,7 @@ public class SaveDetailPanel : PanelBase
 				if (!markresult.Equals("Error"))
 				{
 					json_result = LitJson.JsonMapper.ToObject(markresult);
-					if ((int) json_result["status"] == 0 || gamearchiving.Device == GameManager.deviceID)
+					if ((int) json_result["status"] == (int)GameDataCloudRequestStatus.OK || gamearchiving.Device == GameManager.deviceID)
 					{
 						// Account and ID are applied after the restored data so that both point at
 						// the chosen archive.

@@ -38,13 +38,13 @@ public class SaveListIcon : PanelBase
 			}
 			else
 			{
-				int num = ServerSaveData.GetInstance().conf.SameDeviceAccessTimesThreshold -
+				int remaining = ServerSaveData.GetInstance().conf.SameDeviceAccessTimesThreshold -
 				          gamearchiving.SameDeviceAccessTimes;
-				if (num < 0)
+				if (remaining < 0)
 				{
-					num = 0;
+					remaining = 0;
 				}
-				transform.FindChild("count").GetComponent<UILabel>().text = "剩余找回次数:" + num;
+				transform.FindChild("count").GetComponent<UILabel>().text = "剩余找回次数:" + remaining;
 			}
 		}
 		else if (ServerSaveData.GetInstance().conf.DifferentDeviceAccessTimesThreshold == 0)
@@ -53,13 +53,13 @@ public class SaveListIcon : PanelBase
 		}
 		else
 		{
-			int num2 = ServerSaveData.GetInstance().conf.DifferentDeviceAccessTimesThreshold -
+			int remaining = ServerSaveData.GetInstance().conf.DifferentDeviceAccessTimesThreshold -
 			           gamearchiving.DifferentDeviceAccessTimes;
-			if (num2 < 0)
+			if (remaining < 0)
 			{
-				num2 = 0;
+				remaining = 0;
 			}
-			transform.FindChild("count").GetComponent<UILabel>().text = "剩余找回次数:" + num2;
+			transform.FindChild("count").GetComponent<UILabel>().text = "剩余找回次数:" + remaining;
 		}
 	}
 

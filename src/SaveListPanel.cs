@@ -50,8 +50,8 @@ public class SaveListPanel : PanelBase
 	{
 		// Eases the scrollbar toward its target. Each frame closes 4*d of the gap, about 6.7% at
 		// 60 fps. Once d reaches 0.25 or more, a step reaches or passes the target.
-		float num = (targetscrollvalue - listui.verticalScrollBar.value) * d * 4;
-		listui.verticalScrollBar.value += num;
+		float step = (targetscrollvalue - listui.verticalScrollBar.value) * d * 4;
+		listui.verticalScrollBar.value += step;
 	}
 
 	/// <summary>
@@ -63,12 +63,12 @@ public class SaveListPanel : PanelBase
 		if (current != pos)
 		{
 			current = pos;
-			int num = pos;
+			int row = pos;
 			if (pos <= 2)
 			{
-				num = 0;
+				row = 0;
 			}
-			targetscrollvalue = (num) / (savelisticonlist.Count - 1f);
+			targetscrollvalue = row / (savelisticonlist.Count - 1f);
 		}
 	}
 
@@ -140,17 +140,17 @@ public class SaveListPanel : PanelBase
 							}
 						}
 						lists.Sort(new SaveListIconComparor());
-						GameObject gameObject = transform.FindChild("save").gameObject;
+						GameObject template = transform.FindChild("save").gameObject;
 						for (int j = 0; j < lists.Count; j++)
 						{
 							// Each row is a clone of the hidden "save" template. It is activated
 							// and reset under the grid's "list" child.
-							GameObject gameObject2 = (GameObject)Object.Instantiate(gameObject);
-							gameObject2.SetActive(true);
-							gameObject2.transform.parent = listui.transform.FindChild("list");
-							gameObject2.transform.localPosition = Vector3.zero;
-							gameObject2.transform.localScale = Vector3.one;
-							lists[j].Init(gameObject2.transform);
+							GameObject row = (GameObject)Object.Instantiate(template);
+							row.SetActive(true);
+							row.transform.parent = listui.transform.FindChild("list");
+							row.transform.localPosition = Vector3.zero;
+							row.transform.localScale = Vector3.one;
+							lists[j].Init(row.transform);
 							lists[j].Refresh(j);
 							btns.Add(lists[j].tvbtn);
 						}

@@ -63,51 +63,51 @@ public class SaveSettingPanel : PanelBase
 	/// Hides every control, then shows those for index. States are 0 unbound, 1 bound, 2 network
 	/// error and 3 bound elsewhere. Any other index leaves everything hidden.
 	/// </summary>
-	private void SetControllerState(string s, int index)
+	private void SetControllerState(string controller, int index)
 	{
-		Transform transform = this.transform.FindChild("SetAccountBtn");
-		Transform transform2 = this.transform.FindChild("desBtn");
-		Transform transform3 = this.transform.FindChild("note1");
-		Transform transform4 = this.transform.FindChild("accountname");
-		Transform transform5 = this.transform.FindChild("savetime");
-		Transform transform6 = this.transform.FindChild("updateBtn");
-		Transform transform7 = this.transform.FindChild("findBackBtn");
-		Transform transform8 = this.transform.FindChild("error");
-		transform.gameObject.SetActive(false);
-		transform2.gameObject.SetActive(false);
-		transform3.gameObject.SetActive(false);
-		transform4.gameObject.SetActive(false);
-		transform5.gameObject.SetActive(false);
-		transform6.gameObject.SetActive(false);
-		transform7.gameObject.SetActive(false);
-		transform8.gameObject.SetActive(false);
+		Transform setAccountBtn = transform.FindChild("SetAccountBtn");
+		Transform desBtn = transform.FindChild("desBtn");
+		Transform note1 = transform.FindChild("note1");
+		Transform accountname = transform.FindChild("accountname");
+		Transform savetime = transform.FindChild("savetime");
+		Transform updateBtn = transform.FindChild("updateBtn");
+		Transform findBackBtn = transform.FindChild("findBackBtn");
+		Transform error = transform.FindChild("error");
+		setAccountBtn.gameObject.SetActive(false);
+		desBtn.gameObject.SetActive(false);
+		note1.gameObject.SetActive(false);
+		accountname.gameObject.SetActive(false);
+		savetime.gameObject.SetActive(false);
+		updateBtn.gameObject.SetActive(false);
+		findBackBtn.gameObject.SetActive(false);
+		error.gameObject.SetActive(false);
 		switch (index)
 		{
 			case 0:
-				transform.gameObject.SetActive(true);
-				transform2.gameObject.SetActive(true);
-				transform3.gameObject.SetActive(true);
+				setAccountBtn.gameObject.SetActive(true);
+				desBtn.gameObject.SetActive(true);
+				note1.gameObject.SetActive(true);
 				break;
 			case 1:
-				transform4.gameObject.SetActive(true);
-				transform5.gameObject.SetActive(true);
-				transform2.gameObject.SetActive(true);
-				transform6.gameObject.SetActive(true);
+				accountname.gameObject.SetActive(true);
+				savetime.gameObject.SetActive(true);
+				desBtn.gameObject.SetActive(true);
+				updateBtn.gameObject.SetActive(true);
 				break;
 			case 2:
-				transform4.gameObject.SetActive(true);
-				transform5.gameObject.SetActive(true);
-				transform2.gameObject.SetActive(true);
-				transform6.gameObject.SetActive(true);
-				transform8.gameObject.SetActive(true);
-				transform8.FindChild("note2").GetComponent<UILabel>().text = "网络异常\n请查看网络连接状态";
+				accountname.gameObject.SetActive(true);
+				savetime.gameObject.SetActive(true);
+				desBtn.gameObject.SetActive(true);
+				updateBtn.gameObject.SetActive(true);
+				error.gameObject.SetActive(true);
+				error.FindChild("note2").GetComponent<UILabel>().text = "网络异常\n请查看网络连接状态";
 				break;
 			case 3:
-				transform4.gameObject.SetActive(true);
-				transform5.gameObject.SetActive(true);
-				transform7.gameObject.SetActive(true);
-				transform8.gameObject.SetActive(true);
-				transform8.FindChild("note2").GetComponent<UILabel>().text = "此存档已在其他设备绑定\n无法继续使用存档功能";
+				accountname.gameObject.SetActive(true);
+				savetime.gameObject.SetActive(true);
+				findBackBtn.gameObject.SetActive(true);
+				error.gameObject.SetActive(true);
+				error.FindChild("note2").GetComponent<UILabel>().text = "此存档已在其他设备绑定\n无法继续使用存档功能";
 				break;
 		}
 	}
@@ -225,7 +225,7 @@ public class SaveSettingPanel : PanelBase
 			else
 			{
 				JsonData jsonData = LitJson.JsonMapper.ToObject(result);
-				if ((int) jsonData["status"] == 0)
+				if ((int) jsonData["status"] == (int)GameDataCloudRequestStatus.OK)
 				{
 					Refresh();
 					if (shownotice)
@@ -235,9 +235,9 @@ public class SaveSettingPanel : PanelBase
 				}
 				else
 				{
-					int num = (int) jsonData["status"];
+					int status = (int) jsonData["status"];
 					// Status 4001 switches to state 3, where only the list button stays usable.
-					if (num == 4001)
+					if (status == (int)GameDataCloudRequestStatus.DeviceError)
 					{
 						RefreshLastWriteTime(false);
 						SetControllerState("c1", 3);
@@ -290,20 +290,20 @@ public class SaveSettingPanel : PanelBase
 		});
 	}
 
-	private void CreateAccount(string n)
+	private void CreateAccount(string accountname)
 	{
 		// The account is stored locally before AddSaveData is sent, and it stays stored even if
 		// binding fails.
-		DataManager.GetInstance().SetSaveAccount(n);
+		DataManager.GetInstance().SetSaveAccount(accountname);
 		ServerSaveData.GetInstance().AddSaveData(delegate(string result)
 		{
 			if (!result.Equals("Error"))
 			{
-				JsonData jsonData3 = LitJson.JsonMapper.ToObject(result);
-				if ((int)jsonData3["status"] == 0)
+				JsonData jsonData = LitJson.JsonMapper.ToObject(result);
+				if ((int)jsonData["status"] == (int)GameDataCloudRequestStatus.OK)
 				{
-					Debug.Log("新建存档结果" + jsonData3["data"].ToJson());
-					ServerSaveData.GetInstance().gamearchiving.ToGameArchiving(jsonData3["data"]);
+					Debug.Log("新建存档结果" + jsonData["data"].ToJson());
+					ServerSaveData.GetInstance().gamearchiving.ToGameArchiving(jsonData["data"]);
 					DataManager.GetInstance().SetSaveID((int)ServerSaveData.GetInstance().gamearchiving.ID);
 					NoticePanel.GetInstance().Notice01("绑定成功！");
 					// After binding, a silent upload refreshes the panel into the bound state.
@@ -311,7 +311,7 @@ public class SaveSettingPanel : PanelBase
 				}
 				else
 				{
-					NoticePanel.GetInstance().Notice01("绑定失败\n" + ServerSaveData.GetInstance().GetNoticeByStatus((int)jsonData3["status"]));
+					NoticePanel.GetInstance().Notice01("绑定失败\n" + ServerSaveData.GetInstance().GetNoticeByStatus((int)jsonData["status"]));
 				}
 			}
 			else

@@ -52,8 +52,8 @@ public class ServerSaveData
 		{
 			return null;
 		}
-		JsonData jd = JsonMapper.ToObject(result);
-		return (int)jd["status"] == 0 ? jd["data"] : null;
+		JsonData reply = JsonMapper.ToObject(result);
+		return (int)reply["status"] == (int)GameDataCloudRequestStatus.OK ? reply["data"] : null;
 	}
 
 	public void GetConfiguration(string account, Action<string> callback)
