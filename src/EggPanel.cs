@@ -183,19 +183,19 @@ public class EggPanel : PanelBase {
             // Only cats of quality A or above trigger the server-wide notice. The color tag sets
             // the quality name's color in the message.
             if (targetCat.quality >= CatQuality.A) {
-                string catName = string.Empty;
+                string qualityColor = string.Empty;
                 switch (targetCat.quality) {
                     case CatQuality.S:
-                        catName = "[D653FB]";
+                        qualityColor = "[D653FB]";
                         break;
                     case CatQuality.A:
-                        catName = "[2E5AF9]";
+                        qualityColor = "[2E5AF9]";
                         break;
                     case CatQuality.SS:
-                        catName = "[D56106]";
+                        qualityColor = "[D56106]";
                         break;
                 }
-                NoticePanel.GetInstance().NoticeHorse("[5A1900FF]" + DataManager.GetInstance().catsavedata.account.housename + "通过8连砸蛋提升了" + catName + targetCat.quality.ToString() + "级" + targetCat.catname + "[5A1900FF]好感度", targetCat);
+                NoticePanel.GetInstance().NoticeHorse("[5A1900FF]" + DataManager.GetInstance().catsavedata.account.housename + "通过8连砸蛋提升了" + qualityColor + targetCat.quality.ToString() + "级" + targetCat.catname + "[5A1900FF]好感度", targetCat);
             }
         }
         currentchooseegg.Break(reward);
@@ -337,11 +337,11 @@ public class EggPanel : PanelBase {
                 DCItem.get("8连砸", "砸蛋", 1, "购买");
             }
             foreach (var item in DataManager.GetInstance().catsavedata.dailybagssave) {
-                var temp = DataManager.GetInstance().GetDailyMission(item.id);
+                var mission = DataManager.GetInstance().GetDailyMission(item.id);
                 // Daily missions of type 14 count egg breaks. An eight-egg break adds 8 to the
                 // first such mission found.
-                if (temp.type == 14) {
-                    DataManager.GetInstance().DailyCount(temp.id, 8);
+                if (mission.type == (int)DailyType.NiuDan) {
+                    DataManager.GetInstance().DailyCount(mission.id, 8);
                     JiangliPanel.GetInstance().RefRedInfo();
                     break;
                 }
@@ -378,9 +378,9 @@ public class EggPanel : PanelBase {
         if (free || GameManager.IsMoneyEnough(CostType.GOLDFISH, break1price)) {
             setBtn(true);
             foreach (var item in DataManager.GetInstance().catsavedata.dailybagssave) {
-                var temp = DataManager.GetInstance().GetDailyMission(item.id);
-                if (temp.type == 14) {
-                    DataManager.GetInstance().DailyCount(temp.id);
+                var mission = DataManager.GetInstance().GetDailyMission(item.id);
+                if (mission.type == (int)DailyType.NiuDan) {
+                    DataManager.GetInstance().DailyCount(mission.id);
                     JiangliPanel.GetInstance().RefRedInfo();
                     break;
                 }
@@ -417,16 +417,15 @@ public class EggPanel : PanelBase {
                     }
                 }
                 rewards.Clear();
-                rewardInfo temp;
-                temp = new rewardInfo();
-                temp.targetid = DataManager.GetInstance().randomCatByQuality(CatQuality.C);
-                while (temp.targetid == 10) {
-                    temp.targetid = DataManager.GetInstance().randomCatByQuality(CatQuality.C);
+                rewardInfo reward = new rewardInfo();
+                reward.targetid = DataManager.GetInstance().randomCatByQuality(CatQuality.C);
+                while (reward.targetid == 10) {
+                    reward.targetid = DataManager.GetInstance().randomCatByQuality(CatQuality.C);
                 }
-                temp.type = RewardType.CAT;
-                temp.count = 10;
-                rewards.Add(temp);
-                DataManager.GetInstance().GetReward(temp.type, temp.targetid, temp.count, false, 0);
+                reward.type = RewardType.CAT;
+                reward.count = 10;
+                rewards.Add(reward);
+                DataManager.GetInstance().GetReward(reward.type, reward.targetid, reward.count, false, 0);
             } else {
                 RandomItem(1,eggQua);
             }
@@ -465,9 +464,9 @@ public class EggPanel : PanelBase {
         if (GameManager.IsMoneyEnough(CostType.EGGTICKET, 1, true)) {
             setBtn(true);
             foreach (var item in DataManager.GetInstance().catsavedata.dailybagssave) {
-                var temp = DataManager.GetInstance().GetDailyMission(item.id);
-                if (temp.type == 14) {
-                    DataManager.GetInstance().DailyCount(temp.id);
+                var mission = DataManager.GetInstance().GetDailyMission(item.id);
+                if (mission.type == (int)DailyType.NiuDan) {
+                    DataManager.GetInstance().DailyCount(mission.id);
                     JiangliPanel.GetInstance().RefRedInfo();
                     break;
                 }
@@ -499,8 +498,8 @@ public class EggPanel : PanelBase {
     void SpawnCat() {
         foreach (var item in rewards) {
             if (item.type == RewardType.CAT) {
-                var temptrans = OutSide.GetInstance().pool.Spawn("Cat0"+item.targetid);
-                OutSide.GetInstance().pool.Despawn(temptrans);
+                var cat = OutSide.GetInstance().pool.Spawn("Cat0"+item.targetid);
+                OutSide.GetInstance().pool.Despawn(cat);
             }
         }
     }
@@ -515,9 +514,9 @@ public class EggPanel : PanelBase {
             if (qua != 0) {
                 eggQua = qua;
             }
-            rewardInfo temp = DataManager.GetInstance().randomLuckyItem(eggQua);
-            rewards.Add(temp);
-            DataManager.GetInstance().GetReward(temp.type, temp.targetid, temp.count, false, 0);
+            rewardInfo reward = DataManager.GetInstance().randomLuckyItem(eggQua);
+            rewards.Add(reward);
+            DataManager.GetInstance().GetReward(reward.type, reward.targetid, reward.count, false, 0);
         }
     }
     public void RefreshEgg() {
@@ -560,11 +559,11 @@ public class EggPanel : PanelBase {
             return;
         }
         if (transform == null) {
-            Transform trans = UIControl.GetInstance().transform.FindChild("Common");
-            if (trans.FindChild("EggPanel(Clone)")) {
-                UnityEngine.Object.Destroy(trans.FindChild("EggPanel(Clone)").gameObject);
+            Transform common = UIControl.GetInstance().transform.FindChild("Common");
+            if (common.FindChild("EggPanel(Clone)")) {
+                UnityEngine.Object.Destroy(common.FindChild("EggPanel(Clone)").gameObject);
             }
-            GameObject panel = UnityEngine.GameObject.Instantiate(Resources.Load("Prefabs/UI/EggPanel/EggPanel"), trans) as GameObject;
+            GameObject panel = UnityEngine.GameObject.Instantiate(Resources.Load("Prefabs/UI/EggPanel/EggPanel"), common) as GameObject;
             panel.transform.localPosition = new Vector3(0, 0, -1033);
             panel.transform.localScale = new Vector3(1, 1, 1);
             transform = panel.transform;
@@ -588,11 +587,11 @@ public class EggPanel : PanelBase {
         // egg0i.
         for (int i = 1; i <= 8; i++) {
             eggInfo egginfo = new eggInfo();
-            var temptrans = transform.FindChild("eggs").FindChild("egg0" + i);
-            temptrans.GetComponent<UIEventListener>().onClick += OnClick;
-            temptrans.GetComponent<TVBtn>().tvonclick = tvonclick;
-            temptrans.GetComponent<TVBtn>().tvonchoose = tvonchoose;
-            egginfo.Init(temptrans, i);
+            var eggTrans = transform.FindChild("eggs").FindChild("egg0" + i);
+            eggTrans.GetComponent<UIEventListener>().onClick += OnClick;
+            eggTrans.GetComponent<TVBtn>().tvonclick = tvonclick;
+            eggTrans.GetComponent<TVBtn>().tvonchoose = tvonchoose;
+            egginfo.Init(eggTrans, i);
             eggs.Add(egginfo);
         }
         transform.GetComponent<MonoComponent>().OnUpdate = Update;

@@ -71,7 +71,7 @@ public class PutCatIcon: PanelBase {
 					// Only the first daily entry whose mission type is 18 is counted, once per
 					// placement; removing a cat never counts.
 					foreach (var item in DataManager.GetInstance().catsavedata.dailybagssave) {
-						if (DataManager.GetInstance ().GetDailyMission (item.id).type == 18) {
+						if (DataManager.GetInstance ().GetDailyMission (item.id).type == (int)DailyType.PutCat) {
 							DataManager.GetInstance ().DailyCount (DataManager.GetInstance ().GetDailyMission (item.id).id, 1);
 							JiangliPanel.GetInstance ().RefRedInfo ();
 							break;
@@ -99,22 +99,22 @@ public class PutCatIcon: PanelBase {
 	/// </summary>
 	public int GetCount()
 	{
-		var num = 0;
+		var count = 0;
 		switch (DataManager.GetInstance ().catsavedata.account.indoorscene) {
 			case 1:
-			num = House.GetInstance ().scene1cat.Count;
+			count = House.GetInstance ().scene1cat.Count;
 			break;
 			case 2:
-			num = House.GetInstance ().scene2cat.Count;
+			count = House.GetInstance ().scene2cat.Count;
 			break;
 			case 3:
-			num = House.GetInstance ().scene3cat.Count;
+			count = House.GetInstance ().scene3cat.Count;
 			break;
 			case 4:
-			num = House.GetInstance ().scene4cat.Count;
+			count = House.GetInstance ().scene4cat.Count;
 			break;
 		}
-		return num;
+		return count;
 
 	}
 	public void Reset(CatSave cs)
@@ -260,10 +260,10 @@ public class PutCatPanel : PanelBase {
 	/// </summary>
 	void InitCats()
 	{
-		GameObject obj = Resources.Load ("Prefabs/UI/Cat") as GameObject;
-		if (obj) {
+		GameObject catPrefab = Resources.Load ("Prefabs/UI/Cat") as GameObject;
+		if (catPrefab) {
 
-			Transform g = transform.FindChild ("Scroll View").FindChild ("UIGrid");
+			Transform grid = transform.FindChild ("Scroll View").FindChild ("UIGrid");
 
 			int i = 0;
 
@@ -272,7 +272,7 @@ public class PutCatPanel : PanelBase {
 				// Each saved cat needs a child named "Cat0" plus its id under UIGrid; the grid is
 				// laid out six per row, 110 units apart, so the seventh cat (i = 6) goes to x
 				// -280.4, y 36.31-110.
-				GameObject cat = g.FindChild ("Cat0"+cs.id).gameObject;
+				GameObject cat = grid.FindChild ("Cat0"+cs.id).gameObject;
 
 				cat.transform.localScale = new Vector3 (1, 1, 0);
 			
@@ -288,10 +288,10 @@ public class PutCatPanel : PanelBase {
 			}
 
 			TVBtn[] btnList = new TVBtn[caticonpanelList.Count];
-			for (int i1 = 0; i1 < caticonpanelList.Count; i1++) {
-				btnList [i1] = caticonpanelList [i1].transform.GetComponent<TVBtn> ();
-				btnList [i1].touchToOnClick = false;
-				btnList [i1].isScrollViewBTN = true;
+			for (int k = 0; k < caticonpanelList.Count; k++) {
+				btnList [k] = caticonpanelList [k].transform.GetComponent<TVBtn> ();
+				btnList [k].touchToOnClick = false;
+				btnList [k].isScrollViewBTN = true;
 			}
 			// Hands the icons to the remote-control grid as six columns so arrow keys move across
 			// the same layout.
@@ -373,10 +373,10 @@ public class PutCatPanel : PanelBase {
 		}
 
 		// The cap here uses FunCount, the furniture owned now, as the placement check in PutCatIcon does through FunrNum.
-		int isneed = GetNum (House.GetInstance ().FunCount ());
+		int maxCats = GetNum (House.GetInstance ().FunCount ());
 
-		info.text = "[42220CFF](" + "[FF5249FF]" +  DataManager.GetInstance().GetHouseCatCount() + "[42220CFF]/" + isneed + ")";
-		des.text = string.Format ("[42220CFF]拥有家具[FF5249FF]{0}[42220CFF]个，可最多放置[FF5249FF]{1}[42220CFF]只猫咪", House.GetInstance().FunCount(), isneed);
+		info.text = "[42220CFF](" + "[FF5249FF]" +  DataManager.GetInstance().GetHouseCatCount() + "[42220CFF]/" + maxCats + ")";
+		des.text = string.Format ("[42220CFF]拥有家具[FF5249FF]{0}[42220CFF]个，可最多放置[FF5249FF]{1}[42220CFF]只猫咪", House.GetInstance().FunCount(), maxCats);
 	}
 
 	private void OnClick(GameObject obj)

@@ -80,10 +80,10 @@ public class StoneScissors : PanelBase
             {
                 Object.Destroy(fatha.FindChild("Gaming(Clone)").gameObject);
             }
-            GameObject g = Object.Instantiate(Resources.Load("Prefabs/UI/GamePanel/Gaming") as GameObject, fatha) as GameObject;
-            g.transform.localPosition = new Vector3(0, 34, -1699);
-            g.transform.localScale = new Vector3(1, 1, 1);
-            transform = g.transform;
+            GameObject gaming = Object.Instantiate(Resources.Load("Prefabs/UI/GamePanel/Gaming") as GameObject, fatha) as GameObject;
+            gaming.transform.localPosition = new Vector3(0, 34, -1699);
+            gaming.transform.localScale = new Vector3(1, 1, 1);
+            transform = gaming.transform;
         }
 
         mono = transform.GetComponent<MonoComponent>();
@@ -275,14 +275,14 @@ public class StoneScissors : PanelBase
         skeleton.GetComponent<Renderer>().sortingOrder = 6;
 
         // Random.Range with ints excludes the max, so the boss id is 1 to 5.
-        int index = UnityEngine.Random.Range(1, 6);
-        headiconthem.spriteName = GameManager.GetSpriteNameByBossID(index);
+        int bossId = UnityEngine.Random.Range(1, 6);
+        headiconthem.spriteName = GameManager.GetSpriteNameByBossID(bossId);
 
         if (catthem && OutSide.GetInstance().pool.IsSpawned(catthem.transform))
         {
             OutSide.GetInstance().pool.Despawn(catthem.transform);
         }
-        catthem = OutSide.GetInstance().pool.Spawn("Boss0" + index).gameObject;
+        catthem = OutSide.GetInstance().pool.Spawn("Boss0" + bossId).gameObject;
         catthem.transform.position = transform.FindChild("catPos2").position;
         catthem.transform.parent = transform;
         catthem.transform.localScale = new Vector3(1, 1, 1) * 80;
@@ -409,10 +409,10 @@ public class StoneScissors : PanelBase
             // Only the first daily mission of type 15 is counted, once per finished match.
             foreach (var item in DataManager.GetInstance().catsavedata.dailybagssave)
             {
-                DailyMission da = DataManager.GetInstance().GetDailyMission(item.id);
-                if (da.type == 15)
+                DailyMission mission = DataManager.GetInstance().GetDailyMission(item.id);
+                if (mission.type == (int)DailyType.STONE)
                 {
-                    DataManager.GetInstance().DailyCount(da.id, 1);
+                    DataManager.GetInstance().DailyCount(mission.id, 1);
                     JiangliPanel.GetInstance().RefRedInfo();
                     break;
                 }

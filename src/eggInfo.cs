@@ -38,11 +38,11 @@ public class eggInfo {
         }
         hammer.transform.gameObject.SetActive(false);
     }
-    public void SetAnimation(string s, bool l) {
-        skeleton.state.SetAnimation(0, s, l);
+    public void SetAnimation(string animation, bool loop) {
+        skeleton.state.SetAnimation(0, animation, loop);
     }
-    public void AddAnimation(string s, float d) {
-        skeleton.state.AddAnimation(0, s, true, d);
+    public void AddAnimation(string animation, float delay) {
+        skeleton.state.AddAnimation(0, animation, true, delay);
     }
     public void Choose(bool b) {
         if (b) {
@@ -96,23 +96,23 @@ public class eggInfo {
     public void Break(rewardInfo info) {
         // Range(1, 101) gives 1 to 100. That makes a 15% chance of a gold egg (3), a 25% chance of
         // quality 2, and quality 1 otherwise.
-        int breakEggQua = UnityEngine.Random.Range(1, 101);
+        int roll = UnityEngine.Random.Range(1, 101);
         int eggQua = 1;
-        if (breakEggQua <= 15) {
+        if (roll <= 15) {
             eggQua = 3;
-        } else if (breakEggQua <= 40) {
+        } else if (roll <= 40) {
             eggQua = 2;
         }
         if (eggQua == 3) {
-            int temp = 0;
+            int goldEggs = 0;
             foreach (var item in DataManager.GetInstance().catsavedata.account.eggList) {
                 if (item == 3) {
-                    temp++;
+                    goldEggs++;
                 }
             }
             // The number of gold eggs is capped by VIP level. Any roll over the cap is lowered to
             // quality 2.
-            if (temp >= DataManager.GetInstance().GetMaxGoldEgg(DataManager.GetInstance().catsavedata.account.vip)) {
+            if (goldEggs >= DataManager.GetInstance().GetMaxGoldEgg(DataManager.GetInstance().catsavedata.account.vip)) {
                 eggQua = 2;
             }
         }
@@ -120,14 +120,14 @@ public class eggInfo {
         // In an eight-egg break, egg 8 becomes gold when no gold egg remains after the other
         // rerolls.
         if (id == 8 && EggPanel.GetInstance().isbreaking8) {
-            bool b = false;
+            bool hasGoldEgg = false;
             foreach (var item in DataManager.GetInstance().catsavedata.account.eggList) {
                 if (item == 3) {
-                    b = true;
+                    hasGoldEgg = true;
                     break;
                 }
             }
-            if (!b) {
+            if (!hasGoldEgg) {
                 DataManager.GetInstance().SetNewEgg(id, 3);
             }
         }
