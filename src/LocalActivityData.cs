@@ -81,14 +81,14 @@ public class LocalActivityData{
             // below, after hasGetData is set, with whatever the list now holds.
             if (DataManager.GetInstance().TryLoadLocalActivityTable(ActivityLists))//获取直接获取活动数据（不进行更新互动数据的操作）
             {
-                bool flag = false;
+                bool rebuilt = false;
                 if (ActivityHasEnd(2))
                 {
                     Debug.Log("单笔充值活动结束");
                     UpdateOneActivityInfo(2);
                     ActivityPanel.GetInstance().refreshActivityItems();
                     ActivityPanel.GetInstance().RefOnceRewardFromData();
-                    flag = true;
+                    rebuilt = true;
                 }
                 if (ActivityHasEnd(3))
                 {
@@ -96,11 +96,11 @@ public class LocalActivityData{
                     UpdateOneActivityInfo(3);
                     ActivityPanel.GetInstance().refreshActivityItems();
                     ActivityPanel.GetInstance().RefActGiftFromdata();
-                    flag = true;
+                    rebuilt = true;
                 }
                 // Rebuilding already sorts, so sorting here is needed only when nothing was
                 // rebuilt.
-                if (!flag)
+                if (!rebuilt)
                 {
                     sortActivityLists();
                 }
@@ -142,9 +142,8 @@ public class LocalActivityData{
     /// True when the list is empty, or when any entry of this type has an end time earlier than the
     /// current server time. Only the end time decides; the start time is parsed but not compared.
     /// </summary>
-    private bool ActivityHasEnd(int Type)
+    private bool ActivityHasEnd(int type)
     {
-        int type = Type;
         if(ActivityLists.Count == 0)
         {
             return true;
@@ -212,8 +211,7 @@ public class LocalActivityData{
 
         for (int i = 0; i < GetLocalActivityDatas().GetLength(0); i++)
         {
-            ActivityList newActivityList;
-            newActivityList = new ActivityList();
+            ActivityList newActivityList = new ActivityList();
             string[] Info = GetLocalActivityDatas()[i];
             newActivityList.name = Info[0];
             newActivityList.type = int.Parse(Info[1]);
@@ -249,8 +247,7 @@ public class LocalActivityData{
                 string[] Good = rewardGoods.Split(',');
                 if (Good.Length == 3)
                 {
-                    rewardInfo reward;
-                    reward = new rewardInfo();
+                    rewardInfo reward = new rewardInfo();
                     reward.type = (RewardType)int.Parse(Good[0]);
                     int targetId = int.Parse(Good[1]);
 
@@ -338,7 +335,6 @@ public class LocalActivityData{
                         }
                     }
                     ActivityList activityListInfo;
-                    activityListInfo = new ActivityList();
                     if (ActivityLists.TryGetValue(j, out activityListInfo))
                     {
                         // The merged entry keeps the highest id among its tiers; conditions[n] and
@@ -382,8 +378,7 @@ public class LocalActivityData{
         Debug.Log("end_time!!!!!!!" + end_time);
         for (int i = 0; i < GetLocalActivityDatas().GetLength(0); i++)
         {
-            ActivityList newActivityList;
-            newActivityList = new ActivityList();
+            ActivityList newActivityList = new ActivityList();
             string[] Info = GetLocalActivityDatas()[i];
             newActivityList.name = Info[0];
             newActivityList.type = int.Parse(Info[1]);
@@ -410,8 +405,7 @@ public class LocalActivityData{
                 string[] Good = rewardGoods.Split(',');
                 if (Good.Length == 3)
                 {
-                    rewardInfo reward;
-                    reward = new rewardInfo();
+                    rewardInfo reward = new rewardInfo();
                     reward.type = (RewardType)int.Parse(Good[0]);
                     int targetId = int.Parse(Good[1]);
 
@@ -500,7 +494,6 @@ public class LocalActivityData{
                         }
                     }
                     ActivityList activityListInfo;
-                    activityListInfo = new ActivityList();
                     if (ActivityLists.TryGetValue(j, out activityListInfo))
                     {
                         if (newActivityList.id > activityListInfo.id)

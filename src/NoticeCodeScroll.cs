@@ -74,8 +74,7 @@ public class NoticeCodeScroll : PanelBase
 
 		// The per-frame step is the speed over the text height, so taller text moves more slowly
 		// in scrollbar units.
-		float _sudu = suduy / labelNotice.height;
-		sudu = _sudu;
+		sudu = suduy / labelNotice.height;
 
 		pageIndex = 0;
 		willToValue = -1;

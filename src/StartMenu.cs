@@ -62,7 +62,7 @@ public class StartMenu : MonoBehaviour
     private float onePageValue = -1;
     public GameObject loadingPanel;
     float timeCounting = 0;
-    float timeCounting2 = 0;
+    float loginTimeCounting = 0;
 
     void Awake()
     {       
@@ -103,19 +103,19 @@ public class StartMenu : MonoBehaviour
             AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
             AndroidJavaClass stoage = new AndroidJavaClass("com.daldemex.catfight.Storage");
             //调用java代码 获取外部存储的路径
-            string dbpath = stoage.CallStatic<string>("GetExternalStoragePath", jo);//SD卡路径
-            string dbpath2 = stoage.CallStatic<string>("GetInternalStoragePath", jo);//内部路径
+            string externalDir = stoage.CallStatic<string>("GetExternalStoragePath", jo);//SD卡路径
+            string internalDir = stoage.CallStatic<string>("GetInternalStoragePath", jo);//内部路径
 
 
 
-            string path = Path.Combine(dbpath, "SaveData.db");//组合SD卡的路径
-			string path2 = Path.Combine(dbpath2, "SaveData.db");//组合内部路径
-            Debug.Log("通过安卓获取外gamea部路径:" + path);
-			Debug.Log("通过安卓获取内部路径:" + path2);
+            string externalDbPath = Path.Combine(externalDir, "SaveData.db");//组合SD卡的路径
+			string internalDbPath = Path.Combine(internalDir, "SaveData.db");//组合内部路径
+            Debug.Log("通过安卓获取外gamea部路径:" + externalDbPath);
+			Debug.Log("通过安卓获取内部路径:" + internalDbPath);
 
 			// Only the internal path is stored. The two combined SaveData.db paths are only
 			// logged.
-			DataManager.persistendatapath = dbpath2;//赋值内存路径
+			DataManager.persistendatapath = internalDir;//赋值内存路径
 		
             GameManager.serialNum = stoage.CallStatic<string>("GetSerialNum", jo);
             GameManager.deviceID = stoage.CallStatic<string>("GetAndroidID", jo);
@@ -323,8 +323,8 @@ public class StartMenu : MonoBehaviour
         {
             starting.transform.Find("privateBtn").gameObject.SetActive(true);
             starting.transform.Find("privateBtn").GetComponent<UIEventListener>().onClick += OnClick;
-            int a = PlayerPrefs.GetInt("ShowPrivate", 0);
-            if (a == 0)
+            int privateShown = PlayerPrefs.GetInt("ShowPrivate", 0);
+            if (privateShown == 0)
             {
                 // With nf set to true, OkBtn stays hidden until the reader scrolls near the end.
                 ShowPrivateLaw(true);
@@ -614,13 +614,13 @@ public class StartMenu : MonoBehaviour
     private void ShowPrivateLaw(bool nf)
     {
         string title = "隐私政策";
-        string str1 = "[44230DFF]星河科技重视用户的隐私。您在使用我们的服务时，我们可能会收集和使用您的相关信息。我们希望通过本《隐私政策》向您说明，在使用我们的服务时，我们如何收集、使用、储存、分享这些信息，以及我们为您提供的访问、更新、控制和保护这些信息的方式。信息安全可靠。我们致力于维持您对我们的信任，恪守以下原则，保护您的个人信息：权责一致原则、目的明确原则、选择同意原则、最少够用原则、确保安全原则、主体参与原则、公开透明原则等。同时，我们承诺，我们将按业界成熟的安全标准，采取相应的安全保护措施来保护您的个人信息。\n本《隐私政策》与您所使用的星河科技服务息息相关，请在使用我们服务，仔细阅读并了解本《隐私政策》。如果您不同意本隐私政策的任何内容，您应立即停止使用我们服务。当您使用我们提出的任一服务时，即代表您已同意我们按照本隐私政策来收集、使用、储存、分享和保护您的个人信息。\n一、我们收集哪些信息\n为了向您提供我们的服务，我们将在法律允许的范围内和当且仅使用某些功能或者服务时，根据本政策规定收集您的个人信息和用户信息。如果您不提供这些信息，我们可能无法向您提供我们的产品或服务。\n1.您提供给我们的信息： 在您使用我们的服务时，我们可能会建议您注册一个帐号，以方便您充分利用我们的服务及其优势。当您注册帐号时，我们会收集您所提供的可识别您身份的信息，这些信息包括您的帐号名称、移动电话号码等注册帐号所必须的信息。\n2.设备信息: 当您在终端设备上使用我们的服务时，我们收集与您设备相关的信息。例如，国际移动电话设备识别码（“IMEI”）、广告标识符（“IDFA”与“IDFV”）、集成电路卡识别码（“ICCID”）和介质访问控制（“MAC”）地址、设备型号与设备分辨率，方便我们统计使用我们产品与服务的设备数量并进行设备机型数据分析与图形适配分析。\n3.网络信息: 当您在连网状态下使用我们的服务时，我们收集您所使用的运营商名称与网络类型，目的是为了解用户的运营商和网络分布的情况，此外，我们还收集接入WIFI名称与WIFI接入时间以了解您使用服务的用户场景。\n4.日志信息: 当您使用某些我们的服务，包括参与、生成、浏览与我们的服务相关的内容时，我们将会自动收集我们的应用程序产品内某些相关的日志信息，这些信息包括：(1)关于您的使用时间与使用频率的细节；(2)设备统计信息、关键操作路径、错误日志、崩溃记录、语言和时区等。这些日志信息能够帮助我们更好的了解和改善我们的服务，并非用于识别任何特定的个人。\n5.图片信息: 当您选择使用我们的服务中的个人头像功能时，需要获取您的相册权限，以便上传图片作为头像，以满足用户的您的个性化头像展示需求。\n6.元数据: 元数据通常是与用户内容相关联的技术数据，简而言之，它是描述数据的数据。正常情况下，这些元数据无法用于识别任何特定的个人。这些元数据是为了改进服务目的，并非用于识别任何特定的个人。 \n7.笔记展示信息: 我们的应用程序提供面向公众的笔记展示服务。请知悉，如果您在应用程序上公开发布了信息，任何登录我们的应用程序的用户都将可以阅读到您的信息，或收集、使用。您可以自己在我们的应用程序内删除或选择“仅自己可见”。有时，我们可能无法删除您的个人信息，在这种情况下我们会将这一情况及其原因告知于您。\n8.位置信息，指您开启设备定位功能并使用我们基于位置提供的相关服务时，收集的有关您位置的信息，包括：您通过具有定位功能的移动设备使用我们的服务时，通过GPS或WiFi等方式收集的您的地理位置信息；您或其他用户提供的包含您所处地理位置的实时信息，例如您提供的账户信息中包含的您所在地区信息，您或其他人上传的显示您当前或曾经所处地理位置的共享信息，您或其他人共享的照片包含的地理标记信息；您可以通过关闭定位功能，停止对您的地理位置信息的收集。\n9.广告信息：我们可能在服务中放映广告并且可能出于追踪广告目的收集并使用有关您的信息，例如您的设备标识符、MAC地址、IMEI、地理位置及IP地址。这些信息是为了用于创建内部用户编号以帮助我们更好地计数和追踪基于语言、地理位置和其他细节的广告。我们不会将这些信息出售给第三方。\n10.第三方服务收集的信息: 我们提供的服务可能包括属于我们的服务供应商的第三方追踪工具。该第三方可能会在我们提供的服务中使用cookies、APIs（应用程序编程接口）及SDKs（软件程序开发包），由此代表我们收集并分析用户信息。第三方可能会访问诸如您的设备标识符、MAC（媒体访问控制）地址、IMEI（移动设备国际身份码）、区域（使用给定语言的特定地点）、地理位置信息及IP地址等信息，旨在实现在其各自隐私政策下提供服务。我们的隐私政策不会覆盖到第三方追踪工具的使用。我们没有权限访问或控制这些第三方。\n11.用户体验计划收集的信息: 我们可能在我们的产品中发布相应的用户体验计划，旨在帮助改善产品技术与服务、提升用户体验。当您同意参与相应产品的用户体验计划之后，我们将根据相应用户体验计划收集您的信息。这些信息为了帮助我们更好的了解和改善我们的技术和服务，并非用于识别任何特定的个人。\n12.其他信息: 我们还可能收集其他各类与个人没有关联的信息。例如，操作系统类型与版本号以了解系统升级情况、系统语言以用于语言适配、应用列表以了解用户的兴趣偏好等。收集此类信息的目的在于改善我们向您提供的服务。\n二、我们如何使用信息\n收集用户信息和个人信息的目的在于向您提供我们的产品和服务，并且保证我们遵守适用法律。在“我们收集哪些信息”章节基础上，我们将您的用户信息与个人信息用于下列目的：\n1. 产品服务。提供、处理、维护、改善、开发我们提供给您的服务，包括客户支持，以及通过设备或网站提供的其他服务。\n2. 统计分析。分析和开发与我们产品及我们的服务的使用相关的统计信息，以更好地改进我们的产品和服务。\n3. 创建您的账号。在通过我们的服务创建账号时收集的个人信息用于建立用户的个人账户和资料页。\n4. 方便您使用笔记展示信息。与笔记有关的个人信息可能被用于个人资料页面展示、与其他用户互动、发布信息。\n5. 改善用户体验。某些选择性加入功能，例如用户体验计划，允许我们的用户如何使用我们产品和服务的数据，以改善用户体验。\n6.提供推送服务。账号和设备信息可能用于提供我们的推送服务，以评估广告表现和软件更新或新产品发布的通知。您可以随时通过更改“设置”项下的偏好选项来关闭这一功能。\n7.验证用户身份。帐号登录时短信验证，确保未经授权的人员无法登录。\n8.收集用户反馈。您的反馈意见对帮助我们改进服务而言极为珍贵。为了跟踪您的反馈，我们可能会使用您所提供的个人信息与您联系，并保留记录。\n9. 其他《用户协议》中约定的使用情形及储存并维护与您相关的信息，用于我们运营业务或履行法律义务。\n三、信息分享与披露\n我们不会将任何个人信息出售给第三方。除非下列情形发生时，我们无权向第三方共享和/或披露您的全部或部分个人信息：\n1. 为保护他人的人身或财产安全。\n2. 为防止或解决网络欺诈。\n3. 维护星河科技的合法权利及权益。\n4. 实现“我们收集哪些信息”部分所述目的，前提条件为该等披露接收方应同等接受本政策约束并可以提供信息充分保护。\n5.根据法律、法规的规定，或遵从政府部门、司法机关的要求；通常前述要求都是为了保护网络安全和保护我们、我们的用户和第三方的权利、财产和安全。\n6.其他《用户协议》中约定的分享与披露情形。\n四、信息安全保障\n我们使用合理措施，以防信息的丢失、不当使用、未经授权阅览或披露。例如，在某些服务中，我们将利用加密技术（例如SSL）来保护您的个人信息。但请您理解（在互联网行业）即便竭尽所能加强安全措施，也不可能始终保证信息百分之百的安全。您需要了解，您接入我们的服务所用的系统和通讯网络，有可能因我们可控范围外的因素而出现问题。\n五、隐私政策的更新\n1.公司有权随时修改本协议的任何条款，一旦本协议的内容发生变动，公司将会在其所属的产品上公布修改之后的协议内容，公司也可选择通过其他适当方式（比如系统通知）向用户通知修改内容。\n2.如果不同意公司对本协议相关条款所做的修改，用户有权停止使用公司服务。如果用户继续使用公司服务，则视为用户接受公司对本协议相关条款所做的修改。\n六、其它\n1.法律适用\n            1.1 本协议的订立、执行和解释及争议的解决均应适用中华人民共和国大陆地区法律并受中国大陆地区法院管辖。\n            1.2 如双方就本协议内容或其执行发生任何争议，双方应尽量友好协商解决；协商不成时，任何一方均可向人民法院提起诉讼。\n2. 其他规定\n2.1 本协议构成双方对本协议之约定事项及其他有关事宜的完整协议，除本协议规定的之外，未赋予本协议各方其他权利。\n2.2 如本协议中的任何条款无论因何种原因完全或部分无效或不具有执行力，本协议的其余条款仍应有效并且有约束力。\n2.3 本协议中的标题仅为方便而设，在解释本协议时应被忽略，不能作为本协议条款解释的依据。";
+        string content = "[44230DFF]星河科技重视用户的隐私。您在使用我们的服务时，我们可能会收集和使用您的相关信息。我们希望通过本《隐私政策》向您说明，在使用我们的服务时，我们如何收集、使用、储存、分享这些信息，以及我们为您提供的访问、更新、控制和保护这些信息的方式。信息安全可靠。我们致力于维持您对我们的信任，恪守以下原则，保护您的个人信息：权责一致原则、目的明确原则、选择同意原则、最少够用原则、确保安全原则、主体参与原则、公开透明原则等。同时，我们承诺，我们将按业界成熟的安全标准，采取相应的安全保护措施来保护您的个人信息。\n本《隐私政策》与您所使用的星河科技服务息息相关，请在使用我们服务，仔细阅读并了解本《隐私政策》。如果您不同意本隐私政策的任何内容，您应立即停止使用我们服务。当您使用我们提出的任一服务时，即代表您已同意我们按照本隐私政策来收集、使用、储存、分享和保护您的个人信息。\n一、我们收集哪些信息\n为了向您提供我们的服务，我们将在法律允许的范围内和当且仅使用某些功能或者服务时，根据本政策规定收集您的个人信息和用户信息。如果您不提供这些信息，我们可能无法向您提供我们的产品或服务。\n1.您提供给我们的信息： 在您使用我们的服务时，我们可能会建议您注册一个帐号，以方便您充分利用我们的服务及其优势。当您注册帐号时，我们会收集您所提供的可识别您身份的信息，这些信息包括您的帐号名称、移动电话号码等注册帐号所必须的信息。\n2.设备信息: 当您在终端设备上使用我们的服务时，我们收集与您设备相关的信息。例如，国际移动电话设备识别码（“IMEI”）、广告标识符（“IDFA”与“IDFV”）、集成电路卡识别码（“ICCID”）和介质访问控制（“MAC”）地址、设备型号与设备分辨率，方便我们统计使用我们产品与服务的设备数量并进行设备机型数据分析与图形适配分析。\n3.网络信息: 当您在连网状态下使用我们的服务时，我们收集您所使用的运营商名称与网络类型，目的是为了解用户的运营商和网络分布的情况，此外，我们还收集接入WIFI名称与WIFI接入时间以了解您使用服务的用户场景。\n4.日志信息: 当您使用某些我们的服务，包括参与、生成、浏览与我们的服务相关的内容时，我们将会自动收集我们的应用程序产品内某些相关的日志信息，这些信息包括：(1)关于您的使用时间与使用频率的细节；(2)设备统计信息、关键操作路径、错误日志、崩溃记录、语言和时区等。这些日志信息能够帮助我们更好的了解和改善我们的服务，并非用于识别任何特定的个人。\n5.图片信息: 当您选择使用我们的服务中的个人头像功能时，需要获取您的相册权限，以便上传图片作为头像，以满足用户的您的个性化头像展示需求。\n6.元数据: 元数据通常是与用户内容相关联的技术数据，简而言之，它是描述数据的数据。正常情况下，这些元数据无法用于识别任何特定的个人。这些元数据是为了改进服务目的，并非用于识别任何特定的个人。 \n7.笔记展示信息: 我们的应用程序提供面向公众的笔记展示服务。请知悉，如果您在应用程序上公开发布了信息，任何登录我们的应用程序的用户都将可以阅读到您的信息，或收集、使用。您可以自己在我们的应用程序内删除或选择“仅自己可见”。有时，我们可能无法删除您的个人信息，在这种情况下我们会将这一情况及其原因告知于您。\n8.位置信息，指您开启设备定位功能并使用我们基于位置提供的相关服务时，收集的有关您位置的信息，包括：您通过具有定位功能的移动设备使用我们的服务时，通过GPS或WiFi等方式收集的您的地理位置信息；您或其他用户提供的包含您所处地理位置的实时信息，例如您提供的账户信息中包含的您所在地区信息，您或其他人上传的显示您当前或曾经所处地理位置的共享信息，您或其他人共享的照片包含的地理标记信息；您可以通过关闭定位功能，停止对您的地理位置信息的收集。\n9.广告信息：我们可能在服务中放映广告并且可能出于追踪广告目的收集并使用有关您的信息，例如您的设备标识符、MAC地址、IMEI、地理位置及IP地址。这些信息是为了用于创建内部用户编号以帮助我们更好地计数和追踪基于语言、地理位置和其他细节的广告。我们不会将这些信息出售给第三方。\n10.第三方服务收集的信息: 我们提供的服务可能包括属于我们的服务供应商的第三方追踪工具。该第三方可能会在我们提供的服务中使用cookies、APIs（应用程序编程接口）及SDKs（软件程序开发包），由此代表我们收集并分析用户信息。第三方可能会访问诸如您的设备标识符、MAC（媒体访问控制）地址、IMEI（移动设备国际身份码）、区域（使用给定语言的特定地点）、地理位置信息及IP地址等信息，旨在实现在其各自隐私政策下提供服务。我们的隐私政策不会覆盖到第三方追踪工具的使用。我们没有权限访问或控制这些第三方。\n11.用户体验计划收集的信息: 我们可能在我们的产品中发布相应的用户体验计划，旨在帮助改善产品技术与服务、提升用户体验。当您同意参与相应产品的用户体验计划之后，我们将根据相应用户体验计划收集您的信息。这些信息为了帮助我们更好的了解和改善我们的技术和服务，并非用于识别任何特定的个人。\n12.其他信息: 我们还可能收集其他各类与个人没有关联的信息。例如，操作系统类型与版本号以了解系统升级情况、系统语言以用于语言适配、应用列表以了解用户的兴趣偏好等。收集此类信息的目的在于改善我们向您提供的服务。\n二、我们如何使用信息\n收集用户信息和个人信息的目的在于向您提供我们的产品和服务，并且保证我们遵守适用法律。在“我们收集哪些信息”章节基础上，我们将您的用户信息与个人信息用于下列目的：\n1. 产品服务。提供、处理、维护、改善、开发我们提供给您的服务，包括客户支持，以及通过设备或网站提供的其他服务。\n2. 统计分析。分析和开发与我们产品及我们的服务的使用相关的统计信息，以更好地改进我们的产品和服务。\n3. 创建您的账号。在通过我们的服务创建账号时收集的个人信息用于建立用户的个人账户和资料页。\n4. 方便您使用笔记展示信息。与笔记有关的个人信息可能被用于个人资料页面展示、与其他用户互动、发布信息。\n5. 改善用户体验。某些选择性加入功能，例如用户体验计划，允许我们的用户如何使用我们产品和服务的数据，以改善用户体验。\n6.提供推送服务。账号和设备信息可能用于提供我们的推送服务，以评估广告表现和软件更新或新产品发布的通知。您可以随时通过更改“设置”项下的偏好选项来关闭这一功能。\n7.验证用户身份。帐号登录时短信验证，确保未经授权的人员无法登录。\n8.收集用户反馈。您的反馈意见对帮助我们改进服务而言极为珍贵。为了跟踪您的反馈，我们可能会使用您所提供的个人信息与您联系，并保留记录。\n9. 其他《用户协议》中约定的使用情形及储存并维护与您相关的信息，用于我们运营业务或履行法律义务。\n三、信息分享与披露\n我们不会将任何个人信息出售给第三方。除非下列情形发生时，我们无权向第三方共享和/或披露您的全部或部分个人信息：\n1. 为保护他人的人身或财产安全。\n2. 为防止或解决网络欺诈。\n3. 维护星河科技的合法权利及权益。\n4. 实现“我们收集哪些信息”部分所述目的，前提条件为该等披露接收方应同等接受本政策约束并可以提供信息充分保护。\n5.根据法律、法规的规定，或遵从政府部门、司法机关的要求；通常前述要求都是为了保护网络安全和保护我们、我们的用户和第三方的权利、财产和安全。\n6.其他《用户协议》中约定的分享与披露情形。\n四、信息安全保障\n我们使用合理措施，以防信息的丢失、不当使用、未经授权阅览或披露。例如，在某些服务中，我们将利用加密技术（例如SSL）来保护您的个人信息。但请您理解（在互联网行业）即便竭尽所能加强安全措施，也不可能始终保证信息百分之百的安全。您需要了解，您接入我们的服务所用的系统和通讯网络，有可能因我们可控范围外的因素而出现问题。\n五、隐私政策的更新\n1.公司有权随时修改本协议的任何条款，一旦本协议的内容发生变动，公司将会在其所属的产品上公布修改之后的协议内容，公司也可选择通过其他适当方式（比如系统通知）向用户通知修改内容。\n2.如果不同意公司对本协议相关条款所做的修改，用户有权停止使用公司服务。如果用户继续使用公司服务，则视为用户接受公司对本协议相关条款所做的修改。\n六、其它\n1.法律适用\n            1.1 本协议的订立、执行和解释及争议的解决均应适用中华人民共和国大陆地区法律并受中国大陆地区法院管辖。\n            1.2 如双方就本协议内容或其执行发生任何争议，双方应尽量友好协商解决；协商不成时，任何一方均可向人民法院提起诉讼。\n2. 其他规定\n2.1 本协议构成双方对本协议之约定事项及其他有关事宜的完整协议，除本协议规定的之外，未赋予本协议各方其他权利。\n2.2 如本协议中的任何条款无论因何种原因完全或部分无效或不具有执行力，本协议的其余条款仍应有效并且有约束力。\n2.3 本协议中的标题仅为方便而设，在解释本协议时应被忽略，不能作为本协议条款解释的依据。";
         if (noticeObj.transform.FindChild("Scroll View/title01") != null)
         {
             UILabel titleLabel = noticeObj.transform.FindChild("Scroll View/title01").GetComponent<UILabel>();
             UILabel contentLabel = noticeObj.transform.FindChild("Scroll View/content01").GetComponent<UILabel>();
             titleLabel.text = title;
-            contentLabel.text = str1;
+            contentLabel.text = content;
             labelNotice = contentLabel;
         }
         if (labelNotice != null)
@@ -643,8 +643,7 @@ public class StartMenu : MonoBehaviour
             }
             // Sets the scrollbar's speed per FixedUpdate, scaled to the label height. For example,
             // a height of 1400 gives 7 / 1400 = 0.005, times 10 = 0.05 per fixed step.
-            float f = 7f / labelNotice.height;
-            sudu = f;
+            sudu = 7f / labelNotice.height;
             sudu = sudu * 10;
         }
         // The scroll state is reset every time, so reopening the notice always starts at the top.
@@ -664,10 +663,10 @@ public class StartMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// str is expected to be the JSON reply string. An empty string, "Error" or a reply that cannot
+    /// reply is expected to be the JSON reply string. An empty string, "Error" or a reply that cannot
     /// be shown returns control to the menu and leaves the notice closed.
     /// </summary>
-    public void ShowNotice(object str)
+    public void ShowNotice(object reply)
     {
         try
         {
@@ -686,7 +685,7 @@ public class StartMenu : MonoBehaviour
             // If the main scene has already started loading, no announcement is opened.
             if (loading != null && !loading.activeSelf)
             {
-                    string jsonstr = (string)str;
+                    string jsonstr = (string)reply;
                     if (jsonstr != string.Empty && jsonstr != "Error")
                     {
                         JsonData jsonbackdata = JsonMapper.ToObject(jsonstr);
@@ -725,8 +724,7 @@ public class StartMenu : MonoBehaviour
                                     }
                                     // Announcements scroll without the times 10 factor. A height
                                     // of 1400 gives 0.005 per fixed step.
-                                    float f = 7f / labelNotice.height;
-                                    sudu = f;
+                                    sudu = 7f / labelNotice.height;
                                 }
                             }
                             scro = noticeObj.transform.FindChild("scrollbar/Sprite_s").GetComponent<UIScrollBar>();
@@ -936,66 +934,64 @@ public class StartMenu : MonoBehaviour
     /// </summary>
     private void startUITV()
     {
-        bool nf = false;
+        bool pressed = false;
         if (Input.GetKeyDown(KeyCode.UpArrow))
         {
-            nf = true;
+            pressed = true;
         }
         else if (Input.GetKeyDown(KeyCode.DownArrow))
         {
-            nf = true;
+            pressed = true;
         }
         else if (Input.GetKeyDown(KeyCode.LeftArrow))
         {
-            nf = true;
+            pressed = true;
             ChangeChooseBtn("left");
         }
         else if (Input.GetKeyDown(KeyCode.RightArrow))
         {
-            nf = true;
+            pressed = true;
             ChangeChooseBtn("right");
         }
 
         // Stick and axis repeats are limited to one every 0.4 seconds, and none are read on
         // cyberTV.
-        if ((Time.realtimeSinceStartup - timeCounting2) >= 0.4f)
+        if ((Time.realtimeSinceStartup - loginTimeCounting) >= 0.4f)
         {
-            if (!nf)
+            if (!pressed)
             {
                 if (GSDK.Instance.GSDKPlatformName != "cyberTV")
                 {
 
                     if (Input.GetAxisRaw("Axis 2") > 0.1 || Input.GetAxis("Axis 6") < -0.2f)
                     {
-                        nf = true;       //up
+                        pressed = true;       //up
                     }
                     if (Input.GetAxisRaw("Axis 2") < -0.1 || Input.GetAxis("Axis 6") > 0.2f)
                     {
-                        nf = true;	  //down
+                        pressed = true;	  //down
                     }
                     if (Input.GetAxis("Axis 5") < -0.5f || Input.GetAxisRaw("Axis 1") < -0.5)
                     {
-                        nf = true;	  //left
+                        pressed = true;	  //left
                         ChangeChooseBtn("left");
                     }
                     if (Input.GetAxis("Axis 5") > 0.5f || Input.GetAxisRaw("Axis 1") > 0.5)
                     {
-                        nf = true;		//right
+                        pressed = true;		//right
                         ChangeChooseBtn("right");
                     }
                 }
             }
         }
-        if (nf)
+        if (pressed)
         {
-            timeCounting2 = Time.realtimeSinceStartup;
+            loginTimeCounting = Time.realtimeSinceStartup;
         }
 
 
 
     }
-    static Dictionary<string, int> gw;
-	static Action<bool> gx;
     void Update()
     {
         // On coocaaTV, Home is passed to the Android activity's GoHome.
