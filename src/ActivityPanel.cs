@@ -36,9 +36,9 @@ public class ActivityPanel : PlainPanel
 	{
 		base.Init ();
 		for (int i = 0; i < DataManager.GetInstance ().catdata.dailymissions.Count; i++) {
-			dailyMissionUI m = new dailyMissionUI ();
-			m.Init (transform.FindChild ("daily/mission" + (i + 1)), i);
-			missions.Add (m);
+			dailyMissionUI missionUI = new dailyMissionUI ();
+			missionUI.Init (transform.FindChild ("daily/mission" + (i + 1)), i);
+			missions.Add (missionUI);
 		}
 	}
 
@@ -81,10 +81,10 @@ public class ActivityPanel : PlainPanel
 				Transform tier = act.FindChild ("tier" + (i + 1));
 				tier.FindChild ("condition").GetComponent<UILabel> ().text = a.conditions [i] + "元";
 				for (int j = 0; j < a.rewardList [i].Count; j++) {
-					rewardInfo r = a.rewardList [i] [j];
+					rewardInfo reward = a.rewardList [i] [j];
 					itemRewardPanel item = new itemRewardPanel ();
 					item.Init (tier.FindChild ("item" + (j + 1)));
-					item.Refresh (GameManager.GetRewardTypeSprite (r.type, r.targetid), GameManager.GetRewardTypeName (r.type, r.targetid), r.count, true, 1f, true);
+					item.Refresh (GameManager.GetRewardTypeSprite (reward.type, reward.targetid), GameManager.GetRewardTypeName (reward.type, reward.targetid), reward.count, true, 1f, true);
 				}
 			}
 		}
@@ -98,8 +98,8 @@ public class ActivityPanel : PlainPanel
 		AccountSave acc = DataManager.GetInstance ().catsavedata.account;
 		foreach (ActivityList a in LocalActivityData.GetInstance ().ActivityLists.Values) {
 			for (int i = 0; a.type == 2 && i < a.conditions.Count; i++) {
-				string c = "," + a.conditions [i] + ",";
-				SetState (a, i, ("," + acc.takesinglegift + ",").Contains (c), ("," + acc.cantakesingle + ",").Contains (c));
+				string threshold = "," + a.conditions [i] + ",";
+				SetState (a, i, ("," + acc.takesinglegift + ",").Contains (threshold), ("," + acc.cantakesingle + ",").Contains (threshold));
 			}
 		}
 	}

@@ -88,8 +88,8 @@ public class CatInfoPanel : PanelBase
 		friendshipLvLabel = detail.FindChild("friendlv").GetComponent<UILabel>();
 		cattotalmoeLabel = detail.FindChild("totalmoe").GetComponent<UILabel>();
 
-		Transform Attribute = transform.FindChild("CatDetail").transform.FindChild("Attribute");
-		personalLabel = Attribute.FindChild("PersonalLabel").GetComponent<UILabel>();
+		Transform attribute = transform.FindChild("CatDetail").transform.FindChild("Attribute");
+		personalLabel = attribute.FindChild("PersonalLabel").GetComponent<UILabel>();
 
 		Transform radar = transform.FindChild("CatDetail").transform.FindChild("wubianxing");
 		for(int i  = 0; i < attupLabels.Length; i++)
@@ -98,16 +98,16 @@ public class CatInfoPanel : PanelBase
 		}
 		for(int i  = 0; i < attLabels.Length; i++)
 		{
-			attLabels[i] = Attribute.FindChild("attLabel0" + (i+1)).GetComponent<UILabel>();
-			attLabelA[i] = Attribute.FindChild("attLabel0" + (i+1) +"a").GetComponent<UILabel>();
-			attLabelB[i] = Attribute.FindChild("attLabel0" + (i+1) +"b").GetComponent<UILabel>();
+			attLabels[i] = attribute.FindChild("attLabel0" + (i+1)).GetComponent<UILabel>();
+			attLabelA[i] = attribute.FindChild("attLabel0" + (i+1) +"a").GetComponent<UILabel>();
+			attLabelB[i] = attribute.FindChild("attLabel0" + (i+1) +"b").GetComponent<UILabel>();
 		}
 		for(int i = 0; i < skillnameLabelsOut.Length; i++)
 		{
-			skillnameLabelsOut[i] = Attribute.FindChild("skill").FindChild("skill"+(i+1)).FindChild("namelabel").GetComponent<UILabel>();
-			skilllevelLabelsOut[i] = Attribute.FindChild("skill").FindChild("skill"+(i+1)).FindChild("lvLabel").GetComponent<UILabel>();
-			skilliconOut[i] = Attribute.FindChild("skill").FindChild("skill"+(i+1)).FindChild("icon").GetComponent<UISprite>();
-			skilldes[i] = Attribute.FindChild("skill").FindChild("skill"+(i+1)).FindChild("des").GetComponent<UILabel>();
+			skillnameLabelsOut[i] = attribute.FindChild("skill").FindChild("skill"+(i+1)).FindChild("namelabel").GetComponent<UILabel>();
+			skilllevelLabelsOut[i] = attribute.FindChild("skill").FindChild("skill"+(i+1)).FindChild("lvLabel").GetComponent<UILabel>();
+			skilliconOut[i] = attribute.FindChild("skill").FindChild("skill"+(i+1)).FindChild("icon").GetComponent<UISprite>();
+			skilldes[i] = attribute.FindChild("skill").FindChild("skill"+(i+1)).FindChild("des").GetComponent<UILabel>();
 		}
 	}
 

@@ -41,10 +41,10 @@ public class InfoPanel : PanelBase
         }
         // The prefab path is built from the cat id, so a missing prefab for that id makes
         // Instantiate fail.
-        GameObject c = Resources.Load("Prefabs/Cat0"+cat.id) as GameObject;
-        GameObject g = Object.Instantiate(c, catpos) as GameObject;
-        g.transform.localScale = Vector3.one;
-        g.transform.localPosition = Vector3.zero;
+        GameObject prefab = Resources.Load("Prefabs/Cat0"+cat.id) as GameObject;
+        GameObject model = Object.Instantiate(prefab, catpos) as GameObject;
+        model.transform.localScale = Vector3.one;
+        model.transform.localPosition = Vector3.zero;
         Show(true);
     }
 

@@ -37,10 +37,10 @@ public class LearnPanel : PanelBase
 		// The prefab is created under "Common" only when no transform was assigned beforehand.
 		if (transform == null) {
 			Transform parent = UIControl.GetInstance ().transform.FindChild("Common");
-			GameObject obj = GameObject.Instantiate (Resources.Load ("Prefabs/UI/LearnPanel/LearnPanel") as GameObject, parent) as GameObject;
-			obj.transform.localPosition = new Vector3 (0, 0, -561);
-			obj.transform.localScale = new Vector3 (1, 1, 1);
-			transform = obj.transform;
+			GameObject panelObj = GameObject.Instantiate (Resources.Load ("Prefabs/UI/LearnPanel/LearnPanel") as GameObject, parent) as GameObject;
+			panelObj.transform.localPosition = new Vector3 (0, 0, -561);
+			panelObj.transform.localScale = new Vector3 (1, 1, 1);
+			transform = panelObj.transform;
 		}
 
 		MonoComponent mono = transform.gameObject.AddComponent<MonoComponent> ();
@@ -99,10 +99,10 @@ public class LearnPanel : PanelBase
 			showGameObj = null;
 		}
 
-		string str = "Panel0" + (idx + 1);
-		if (!transform.FindChild("Panels/" + str + "(Clone)")) {
-			Transform tr = transform.FindChild ("Panels");
-			showGameObj  = GameObject.Instantiate (Resources.Load ("Prefabs/UI/LearnPanel/" + str) as GameObject, tr) as GameObject;
+		string pageName = "Panel0" + (idx + 1);
+		if (!transform.FindChild("Panels/" + pageName + "(Clone)")) {
+			Transform panels = transform.FindChild ("Panels");
+			showGameObj  = GameObject.Instantiate (Resources.Load ("Prefabs/UI/LearnPanel/" + pageName) as GameObject, panels) as GameObject;
 			showGameObj.transform.localPosition = new Vector3 (0, 0, 0);
 			showGameObj.transform.localScale = new Vector3 (1, 1, 1);
 			showGameObj.SetActive (true);

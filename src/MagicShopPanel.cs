@@ -57,12 +57,12 @@ public class MagicShopPanel : PanelBase {
             {
                 GameObject.Destroy(parent.FindChild("MagicShopPanel(Clone)").gameObject);
             }
-            GameObject ad = GameObject.Instantiate(UnityEngine.Resources.Load("Prefabs/UI/MagicShopPanel/MagicShopPanel") as UnityEngine.GameObject, parent) as GameObject;
+            GameObject panel = GameObject.Instantiate(UnityEngine.Resources.Load("Prefabs/UI/MagicShopPanel/MagicShopPanel") as UnityEngine.GameObject, parent) as GameObject;
 
 
-            ad.transform.localPosition = new UnityEngine.Vector3(0, -23, -521);
-            ad.transform.localScale = new UnityEngine.Vector3(1, 1, 1);
-            transform = ad.transform;
+            panel.transform.localPosition = new UnityEngine.Vector3(0, -23, -521);
+            panel.transform.localScale = new UnityEngine.Vector3(1, 1, 1);
+            transform = panel.transform;
         }
         goldfishLabel = transform.FindChild("goldfish/Label").GetComponent<UILabel>();
         // The ticket and goldfish labels are added to the account panel's lists, which presumably
@@ -87,9 +87,9 @@ public class MagicShopPanel : PanelBase {
         // FindChild return null and Init fails.
         for (int i = 0; i < 9; ++i)
         {
-            Transform t = transform.FindChild("ltemList/Scroll View/UIGrid/shopitem" + (i + 1));
+            Transform slot = transform.FindChild("ltemList/Scroll View/UIGrid/shopitem" + (i + 1));
             MagicShopItem item = new MagicShopItem();
-            item.transform = t;
+            item.transform = slot;
             item.Init();
             items.Add(item);
         }
@@ -159,14 +159,14 @@ public class MagicShopPanel : PanelBase {
         for (int i = 0; i < DataManager.GetInstance().catsavedata.mysterysave.Count - 1; ++i) {
             for (int j = 0; j < DataManager.GetInstance().catsavedata.mysterysave.Count - 1 - i; ++j) {
                 MysterySave save = DataManager.GetInstance().catsavedata.mysterysave[j];
-                MysterySave save2 = DataManager.GetInstance().catsavedata.mysterysave[j + 1];
+                MysterySave nextSave = DataManager.GetInstance().catsavedata.mysterysave[j + 1];
                 Mystery m1 = DataManager.GetInstance().GetMystery(save.id);
-                Mystery m2 = DataManager.GetInstance().GetMystery(save2.id);
+                Mystery m2 = DataManager.GetInstance().GetMystery(nextSave.id);
                 if (m1.BiaoQian > m2.BiaoQian)
                 {
-                    MysterySave k = DataManager.GetInstance().catsavedata.mysterysave[j];
+                    MysterySave entry = DataManager.GetInstance().catsavedata.mysterysave[j];
                     DataManager.GetInstance().catsavedata.mysterysave[j] = DataManager.GetInstance().catsavedata.mysterysave[j + 1];
-                    DataManager.GetInstance().catsavedata.mysterysave[j + 1] = k;
+                    DataManager.GetInstance().catsavedata.mysterysave[j + 1] = entry;
                 }
             }
         }
@@ -202,42 +202,42 @@ public class MagicShopPanel : PanelBase {
         TargetID.Clear();
 
 
-        List<Mystery> temp = new List<Mystery>();
+        List<Mystery> catOffers = new List<Mystery>();
         
         foreach(Mystery m in DataManager.GetInstance().catdata.mysterys)
         {
             if(m.rewardtype == RewardType.CAT)
             {
-                temp.Add(m);
+                catOffers.Add(m);
             }
         }
         // Rolls 0 to 99: 0 to 4 (5%) gives a quality 3 cat offer, 5 to 14 (10%) gives quality 2,
         // and otherwise there is no extra cat.
         int specialMark = 0;
-        int value = UnityEngine.Random.Range(0, 100);
-        if(value < 5)
+        int roll = UnityEngine.Random.Range(0, 100);
+        if(roll < 5)
         {
             specialMark = 3;
         }
-        else if( value < 15)
+        else if( roll < 15)
         {
             specialMark = 2;
         }
         if(specialMark != 0)
         {
-            foreach (Mystery m in temp)
+            foreach (Mystery m in catOffers)
             {
               
                 // Only the first cat offer of the rolled quality is tried; if no cat comes back
                 // (0), nothing is added and no other cat offer is tried.
                 if(m.quailty == specialMark)
                 {
-                    int tg = DataManager.GetInstance().randomCatByQualityMagic((CatQuality) specialMark);
-                    if(tg != 0)
+                    int targetId = DataManager.GetInstance().randomCatByQualityMagic((CatQuality) specialMark);
+                    if(targetId != 0)
                     {
                         score++;
                         ret.Add(m);
-                        TargetID.Add(tg);
+                        TargetID.Add(targetId);
                     }
                     break;
 
@@ -246,16 +246,16 @@ public class MagicShopPanel : PanelBase {
         }
      
         // A quality 1 cat offer is always tried, so a roll usually has one or two cat offers.
-        foreach (Mystery m in temp)
+        foreach (Mystery m in catOffers)
         {
             if(m.quailty == 1)
             {
-                int tg = DataManager.GetInstance().randomCatByQualityMagic((CatQuality)m.quailty);
-                if (tg != 0)
+                int targetId = DataManager.GetInstance().randomCatByQualityMagic((CatQuality)m.quailty);
+                if (targetId != 0)
                 {
                     score++;
                     ret.Add(m);
-                    TargetID.Add(tg);
+                    TargetID.Add(targetId);
                 }
                 break;
             }
@@ -356,14 +356,14 @@ public class MagicShopPanel : PanelBase {
         {
             for (int j = 0; j < ret.Count - 1 - i; ++j)
             {
-                if (ret[j].BiaoQian > ret[(j+1)].BiaoQian)
+                if (ret[j].BiaoQian > ret[j + 1].BiaoQian)
                 {
-                    Mystery k = ret[j];
-                    ret[j] = ret[(j + 1)];
-                    ret[(j + 1)] = k;
-                    int itemid = TargetID[j];
-                    TargetID[j] = TargetID[(j + 1)];
-                    TargetID[(j + 1)] = itemid;
+                    Mystery offer = ret[j];
+                    ret[j] = ret[j + 1];
+                    ret[j + 1] = offer;
+                    int targetId = TargetID[j];
+                    TargetID[j] = TargetID[j + 1];
+                    TargetID[j + 1] = targetId;
                 }
             }
         }

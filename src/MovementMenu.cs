@@ -9,7 +9,7 @@ public class MovementMenu : MonoBehaviour {
 
 	private float timecounting;
 
-	private float timecounting2;
+	private float refreshcounting;
 
 	private TweenPosition tweenpos;
 
@@ -88,15 +88,15 @@ public class MovementMenu : MonoBehaviour {
 		// focus resets the idle time.
 		if (UIControl.NowShowControlUITV == control && !GameManager.isGuding) {
 			timecounting += Time.deltaTime;
-			timecounting2 += Time.deltaTime;
+			refreshcounting += Time.deltaTime;
 			// The outside panel's send, PK and save buttons refresh about every four seconds.
-			if (timecounting2 > 4f) {
+			if (refreshcounting > 4f) {
 
 				OutSideOperationPanel.GetInstance ().refreshSend ();
 				OutSideOperationPanel.GetInstance ().refreshPK ();
 				OutSideOperationPanel.GetInstance ().refreshSave ();
 
-				timecounting2 = 0;
+				refreshcounting = 0;
 			}
 
 		}
@@ -122,13 +122,13 @@ public class MovementMenu : MonoBehaviour {
 		OutSideOperationPanel.GetInstance ().refreshFirstMoney();
 	}
 
-	public void Up(bool reset, bool rape)
+	public void Up(bool reset, bool instant)
 	{
 
 		OutSideOperationPanel.GetInstance ().BtnShow (true);
 		HouseOperationPanel.GetInstance().BtnShow (true);
 		// This branch snaps straight to finalpos with no tween, even if the menu is already up.
-		if (rape) {
+		if (instant) {
 			if (cat != null) {
 				cat.state.SetAnimation (0, "action1204",true);
 

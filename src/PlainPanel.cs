@@ -23,10 +23,10 @@ public class PlainPanel : PanelBase
 			return;
 		}
 		if (transform == null) {
-			GameObject obj = GameObject.Instantiate (Resources.Load (path) as GameObject, UIControl.GetInstance ().Common) as GameObject;
-			obj.transform.localPosition = Vector3.zero;
-			obj.transform.localScale = Vector3.one;
-			transform = obj.transform;
+			GameObject panel = GameObject.Instantiate (Resources.Load (path) as GameObject, UIControl.GetInstance ().Common) as GameObject;
+			panel.transform.localPosition = Vector3.zero;
+			panel.transform.localScale = Vector3.one;
+			transform = panel.transform;
 		}
 		Transform close = transform.FindChild ("CloseBtn");
 		close.GetComponent<UIEventListener> ().onClick += OnClick;

@@ -34,7 +34,7 @@ public class SettingPanel:PanelBase
 			isinit=true;}else{return;}
 		if(transform==null)
 		{
-			Transform parent = UIControl.GetInstance().transform.FindChild("Common") as Transform;
+			Transform parent = UIControl.GetInstance().transform.FindChild("Common");
 			if( parent.FindChild("SettingPanel(Clone)"))
 			{
 				GameObject.Destroy(parent.FindChild("SettingPanel(Clone)").gameObject);
@@ -260,9 +260,9 @@ public class SettingPanel:PanelBase
 				if(obj==item.gameObject){
 					if(DataManager.GetInstance().catsavedata.catssave.Count<i)
 						return;
-					CatSave temp=DataManager.GetInstance().catsavedata.catssave[i-1];
-					CatInfo cat=DataManager.GetInstance().GetCat(temp.id);
-					if(temp.lv>0){
+					CatSave catSave=DataManager.GetInstance().catsavedata.catssave[i-1];
+					CatInfo cat=DataManager.GetInstance().GetCat(catSave.id);
+					if(catSave.lv>0){
 						DataManager.GetInstance().SetHeadName(cat.image);
 						AccountPanel.GetInstance().RefHeadIcon();
 						showList();

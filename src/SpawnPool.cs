@@ -17,10 +17,10 @@ public class SpawnPool
 				return kv.Key;
 			}
 		}
-		Transform t = (Object.Instantiate(Resources.Load("Prefabs/Model/" + prefabName)) as GameObject).transform;
-		prefabOf.Add(t, prefabName);
-		spawned.Add(t);
-		return t;
+		Transform instance = (Object.Instantiate(Resources.Load("Prefabs/Model/" + prefabName)) as GameObject).transform;
+		prefabOf.Add(instance, prefabName);
+		spawned.Add(instance);
+		return instance;
 	}
 
 	public void Despawn(Transform instance)

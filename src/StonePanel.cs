@@ -27,10 +27,10 @@ public class StonePanel : PlainPanel
 			return;
 		}
 		base.Init ();
-		GameObject obj = GameObject.Instantiate (Resources.Load ("Prefabs/UI/GamePanel/StonePanel") as GameObject, transform) as GameObject;
-		obj.transform.localPosition = Vector3.zero;
-		obj.transform.localScale = Vector3.one;
-		view = obj.transform;
+		GameObject stonePanel = GameObject.Instantiate (Resources.Load ("Prefabs/UI/GamePanel/StonePanel") as GameObject, transform) as GameObject;
+		stonePanel.transform.localPosition = Vector3.zero;
+		stonePanel.transform.localScale = Vector3.one;
+		view = stonePanel.transform;
 		view.FindChild ("ChooseCat/cat").gameObject.SetActive (false);
 		view.FindChild ("detail").gameObject.SetActive (false);
 	}

@@ -20,9 +20,9 @@ public class dailyMissionUI
 	{
 	}
 
-	public void Init(Transform t,int id)
+	public void Init(Transform row,int id)
 	{
-		trans = t;
+		trans = row;
 		btn = trans.FindChild("btn").gameObject;
 		btn.GetComponent<UIEventListener>().onClick += OnClick;
 
@@ -120,16 +120,15 @@ public class dailyMissionUI
 				// refreshed, so the refreshed list already shows it as claimed.
 				DataManager.GetInstance().DailyBagTaken(mission.id);
 
-				rewardInfo ri;
-				ri = new rewardInfo();
+				rewardInfo ri = new rewardInfo();
 				ri.type = mission.rewardtype;
 				ri.count = mission.count;
 				ri.targetid = mission.targetid;
-				List<rewardInfo> t = new List<rewardInfo>();
-				t.Add(ri);
+				List<rewardInfo> rewards = new List<rewardInfo>();
+				rewards.Add(ri);
 
 				DataManager.GetInstance().GetReward(ri.type,ri.targetid,ri.count);
-				NoticeRewardPanel.GetInstance().refresh(t);
+				NoticeRewardPanel.GetInstance().refresh(rewards);
 
 				ActivityPanel.GetInstance().RefreshDailyMission();
 				JiangliPanel.GetInstance().RefRedInfo();

@@ -39,10 +39,10 @@ public class levelBtn
         levelname = trans.FindChild("bg").FindChild("levelname").GetComponent<UILabel>();
         headicon = trans.FindChild("bg").FindChild("headicon").GetComponent<UISprite>();
         black = trans.FindChild("black").gameObject;
-        UILabel num = transform.FindChild("bg").FindChild("tipnum").GetComponent<UILabel>();
+        UILabel tipnum = transform.FindChild("bg").FindChild("tipnum").GetComponent<UILabel>();
         // The number comes from the last character of the object name, with '0' shown as "10", so
         // buttons must be named ending 1 to 9 or 0.
-        num.text = transform.name[transform.name.Length - 1] == '0' ? "10" : transform.name[transform.name.Length - 1] + "";
+        tipnum.text = transform.name[transform.name.Length - 1] == '0' ? "10" : transform.name[transform.name.Length - 1] + "";
     }
 
     public void SetLevelCount(){
