@@ -37,8 +37,9 @@ public class CatListPanel : PlainPanel
 		transform.GetComponent<ControlUITV> ().refreshButtonsTable (btns.ToArray (), btns.Count, 5, 0, 0, 0);
 		Transform info = CatInfoPanel.GetInstance ().transform;
 		info.FindChild ("CloseBtn").GetComponent<UIEventListener> ().onClick += CloseInfo;
-		info.GetComponent<ControlUITV> ().refreshButtonsTable (new TVBtn[] { info.FindChild ("rule/RuleBtn").GetComponent<TVBtn> () }, 1, 1, 1, 0, 0);
+		info.GetComponent<ControlUITV> ().refreshButtonsTable (1, "rule/RuleBtn");
 		GameObject rule = info.FindChild ("rulep/RulePanel").gameObject;
+		// The rule page carries its own control, so Back closes it when it holds the remote.
 		rule.GetComponent<ControlUITV> ();
 		rule.SetActive (false);
 	}

@@ -30,7 +30,7 @@ public class NoticeRewardPanel : PanelBase
 		panel.transform.localScale = new Vector3(1, 1, 1);
 		transform = panel.transform;
 		transform.FindChild("CloseBtn").GetComponent<UIEventListener>().onClick += OnClick;
-		transform.GetComponent<ControlUITV>().refreshButtonsTable(new TVBtn[] { transform.FindChild("CloseBtn").GetComponent<TVBtn>() }, 1, 1, 1, 0, 0);
+		transform.GetComponent<ControlUITV>().refreshButtonsTable(1, "CloseBtn");
 	}
 
 	public void refresh(List<rewardInfo> rewards, string title = null)

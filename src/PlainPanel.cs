@@ -30,7 +30,7 @@ public class PlainPanel : PanelBase
 		}
 		Transform close = transform.FindChild ("CloseBtn");
 		close.GetComponent<UIEventListener> ().onClick += OnClick;
-		transform.GetComponent<ControlUITV> ().refreshButtonsTable (new TVBtn[] { close.GetComponent<TVBtn> () }, 1, 1, 1, 0, 0);
+		transform.GetComponent<ControlUITV> ().refreshButtonsTable (1, "CloseBtn");
 	}
 
 	public override void Show(bool b)

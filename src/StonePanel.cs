@@ -92,9 +92,7 @@ public class StonePanel : PlainPanel
 			RefreshCatDetail (cat);
 			StoneScissors.GetInstance ().StartGame (cat);
 			Transform gaming = StoneScissors.GetInstance ().transform;
-			Transform caozuo = gaming.FindChild ("caozuo");
-			TVBtn[] btns = new TVBtn[] { caozuo.FindChild ("StoneBtn").GetComponent<TVBtn> (), caozuo.FindChild ("ScissorsBtn").GetComponent<TVBtn> (), caozuo.FindChild ("ClothBtn").GetComponent<TVBtn> () };
-			gaming.GetComponent<ControlUITV> ().refreshButtonsTable (btns, 3, 3, 1, 0, 0);
+			gaming.GetComponent<ControlUITV> ().refreshButtonsTable (3, "caozuo/StoneBtn", "caozuo/ScissorsBtn", "caozuo/ClothBtn");
 			UIControl.GetInstance ().AddPanelUITV (gaming.gameObject);
 		}
 	}
